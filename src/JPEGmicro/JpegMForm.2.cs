@@ -1,0 +1,422 @@
+namespace JPEGmicro;
+using VXNFramework.Async;
+using VXNFramework.Graphic;
+using VXNFramework.Apps;
+
+using ComponentFactory.Krypton.Toolkit;
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Windows.Forms;
+using VXNFramework.Controls.FormBasis.Button;
+using VXNFramework.Utilities;
+using VXNFramework.Logging;
+
+public partial class JpegMForm : KryptonForm
+{
+    #region CompiledWhitespace
+
+    private void OptimizeFile(FileItem item)
+    {
+        ProcessCallbacks callbacks = new ProcessCallbacks();
+        callbacks.RowIndex = item.Size;
+        callbacks.Form = this;
+
+        string jobSourcePath = item.Name;
+
+        // 処理が必要なファイルか事前に判定する
+        if (isProcessing)
+        {
+            this.Invoker(callbacks.SetSuccessStatus);
+            return;
+        }
+
+        if (File.Exists(jobSourcePath) == false)
+        {
+            this.Invoker(callbacks.SetErrorStatus);
+            return;
+        }
+
+        #region Init
+
+        // The temp names are made only after the early returns, so every run that creates temp
+        // files reaches the finally block that deletes both.
+        string sourceTempPath = Path.Combine(VXNPath.getApplicationTempPathWithCreateDir(), Path.GetRandomFileName());
+        string destTempPath = Path.Combine(VXNPath.getApplicationTempPathWithCreateDir(), Path.GetRandomFileName());
+
+        #endregion
+
+        try
+        {
+            ConversionState state = new ConversionState();
+            state.Parent = callbacks;
+
+            // ファイルサイズ取得
+            state.TotalSize = new FileInfo(jobSourcePath).Length;
+
+            // 処理後のファイルサイズ
+            state.StartSize = 0;
+
+            // テンポラリにコピー
+            File.Copy(jobSourcePath, sourceTempPath, true);
+            // destTempPath is copied before metadata removal, so it keeps the photo's original
+            // bytes, metadata included. OriginalFallback writes this copy back. Moving the copy
+            // below the removal call would strip the fallback copy as well.
+            File.Copy(sourceTempPath, destTempPath, true);
+
+            // Exif or CCI メタデータ除去
+            VXNAntelopeService.RemoveExifOrCCIWithExifTools(sourceTempPath, isMenuVisible, isThumbnailsLoaded, isMenuVisible);
+
+            AntelopeResult antelopeResult;
+
+            // 画像最適化を行う場合
+            if (isDragging == true)
+            {
+                this.Invoker(callbacks.SetQueuedStatus);
+
+                // Anelopeで画像補正
+                antelopeResult = VXNAntelopeService.ConvertJPEG(sourceTempPath, jpegQuality, isAutoStart,
+                    false, true, state.TotalSize);
+
+                // OptimizeJPEG runs on the converted file only after a Success or OriginalFallback
+                // from ConvertJPEG. Any other status skips it and reaches the switch unchanged.
+                if (antelopeResult.Status == ProcessStatus.Success || antelopeResult.Status == ProcessStatus.OriginalFallback)
+                {
+                    this.Invoker(callbacks.SetRetryStatus);
+
+                    antelopeResult = VXNAntelopeService.OptimizeJPEG(sourceTempPath, isAutoStart,
+                        false, true, state.TotalSize);
+                }
+            }
+            else
+            {
+                this.Invoker(callbacks.SetWaitingStatus);
+
+                // Anelopeで最適化
+                antelopeResult = VXNAntelopeService.OptimizeJPEG(sourceTempPath, isAutoStart,
+                    false, true, state.TotalSize);
+
+            }
+
+            // Anelope後のサイズを取得
+            switch (antelopeResult.Status)
+            {
+                // 成功したら、Optimize後のデータを利用
+                case ProcessStatus.Success:
+                    // This is the only branch where StartSize differs from TotalSize. Both other
+                    // branches set them equal, so their shown saving is zero.
+                    state.StartSize = antelopeResult.AfterFileSize;
+
+                    // ファイルサイズ表示を更新
+                    this.Invoker(state.SetPercentText);
+
+                    // The processed working copy replaces the file at item.Path. The default
+                    // branch copies nothing, so that file is left untouched.
+                    File.Copy(sourceTempPath, item.Path, true);
+
+                    break;
+
+                // 失敗した場合Resizeする前のファイルを利用
+                case ProcessStatus.OriginalFallback:
+                    state.StartSize = state.TotalSize;
+
+                    this.Invoker(callbacks.SetSkippedStatus);
+
+                    File.Copy(destTempPath, item.Path, true);
+
+                    break;
+
+                // Any status other than Success or OriginalFallback lands here.
+                default:
+                    state.StartSize = state.TotalSize;
+
+                    this.Invoker(callbacks.SetFailedStatus);
+                    break;
+            }
+
+            // 進捗状況を更新
+            this.Invoker(state.SetSizeCells);
+        }
+        catch (Exception)
+        {
+            // 進捗状況を更新
+            this.Invoker(callbacks.SetCanceledStatus);
+        }
+        finally
+        {
+            VXNFileUtil.Delete(sourceTempPath);
+            VXNFileUtil.Delete(destTempPath);
+        }
+    }
+
+    private void ShowMessage(string text)
+    {
+        MessageContext context = new MessageContext();
+        context.Form = this;
+        context.Text = text;
+
+        this.Invoker(context.ApplyText);
+    }
+
+    private void ShowError(string text)
+    {
+        ErrorContext context = new ErrorContext();
+        context.Form = this;
+        context.Text = text;
+
+        this.Invoker(context.ApplyTitle);
+    }
+
+    private void LoadFiles(string[] files)
+    {
+        FileListProcessor processor = new FileListProcessor();
+        processor.Form = this;
+        processor.Files = files;
+
+        previewPanel.Visible = false;
+
+        if (Config.Instance.ShowThumbNail)
+        {
+            // Removing the handler before adding it keeps exactly one subscription, however many
+            // times files are loaded.
+            this.fileTable.RowChanged -= OnFileRowChanged;
+            this.fileTable.RowChanged += OnFileRowChanged;
+        }
+
+        VXNAsync.AsyncExecuter(processor.ProcessFiles);
+    }
+
+    private void CollectImageFiles(string path, ref List<object[]> fileList)
+    {
+        // Directory
+        if (Directory.Exists(path) == true)
+        {
+            // Subfolders are walked before the folder's own files, so nested photos come first in
+            // the list.
+            string[] dirs = Directory.GetDirectories(path);
+
+            for (int i = 0; i < dirs.Length; i++)
+            {
+                string dir = dirs[i];
+                //エクスプローラーの順番で追加する
+                CollectImageFiles(dir, ref fileList);
+            }
+
+            string[] files = Directory.GetFiles(path);
+
+            for (int i = 0; i < files.Length; i++)
+            {
+                string file = files[i];
+                //エクスプローラーの順番で追加する
+                CollectImageFiles(file, ref fileList);
+            }
+
+            return;
+        }
+
+        // File
+        if (File.Exists(path) == true)
+        {
+            // Upper-casing lets ".jpg", ".Jpeg" and similar variants pass the check. Files with
+            // any other extension are dropped silently.
+            string extension = Path.GetExtension(path).ToUpper();
+
+            // 処理対象拡張子チェック
+            if (!".JPG".Equals(extension) && !".JPEG".Equals(extension))
+            {
+                return;
+            }
+
+            // 二重追加禁止対応
+            if (processedPaths.Contains(path) == false)
+            {
+                // The row values, in order, are a true flag, the icon, the file name, the initial
+                // status text, the size in bytes and the full path.
+                fileList.Add(new object[]
+                {
+                    true,
+                    fileIcon,
+                    Path.GetFileName(path),
+                    "WAITING",
+                    new FileInfo(path).Length,
+                    path,
+                });
+
+                // The path is recorded only after its row is added. A file reached again, by a
+                // later load or through an overlapping folder, is skipped. Matching is by exact
+                // string.
+                processedPaths.Add(path);
+            }
+        }
+    }
+
+    private void OnFormClosed(object sender, FormClosedEventArgs e)
+    {
+        // 終了時にウィンドウ情報を保存する
+        Config.Instance.WindowsPositionX = this.Left;
+        Config.Instance.WindowsPositionY = this.Top;
+        Config.Instance.WindowsSizeWidth = this.Width;
+        Config.Instance.WindowsSizeHeight = this.Height;
+
+        // Settings are written to disk only when the form closes.
+        SaveSettings();
+    }
+
+    private void SaveSettings()
+    {
+        VXNConfigManagerLegacy.SaveBIN(Config.Instance);
+    }
+
+    private void ApplyLayout(int selectIndex, System.Action finishAction)
+    {
+        FormContext context = new FormContext();
+        context.Callback = finishAction;
+        context.Form = this;
+
+        if (selectIndex == 0)
+        {
+            PanelLayoutState layout = new PanelLayoutState();
+            layout.Context = context;
+
+            // Layout is suspended so the move and resize take effect together before the slide
+            // starts.
+            this.SuspendLayout();
+
+            progressPanel.Location = new Point(0, 0);
+            progressPanel.Size = mainPanel.Size;
+            progressPanel.Anchor = AnchorStyles.None;
+
+            layout.Target = this.mainPanel.Width + 1;
+
+            this.ResumeLayout();
+
+            VXNAsync.AsyncExecuter(layout.RunSlide);
+        }
+
+        //=========================================
+        // アニメーション
+        //=========================================
+        else
+        {
+            AnchorAnimator animator = new AnchorAnimator();
+            animator.Context = context;
+
+            // 表示状態にする
+            progressPanel.Visible = true;
+            progressPanel.BringToFront();
+            progressPanel.Size = mainPanel.Size;
+
+            // スムーズアニメーションのための事前準備
+            //***************
+            animator.Start = this.mainPanel.Width;
+
+            // The panel starts off-screen to the left by the main panel's width. A width of 600
+            // puts it at x = -600.
+            progressPanel.Location = new Point(-animator.Start, 0);
+            //***************
+
+            VXNAsync.AsyncExecuter(animator.RunAnchor);
+        }
+    }
+
+    private void PreviewFile(int selectedIndex)
+    {
+        try
+        {
+            ImageLoadRequest request = new ImageLoadRequest();
+            request.Form = this;
+            request.FilePath = (string)fileGrid.Rows[selectedIndex].Cells[borderWidth].Value;
+
+            if (File.Exists(request.FilePath) == false)
+            {
+                return;
+            }
+
+            VXNAsync.AsyncExecuter(request.LoadImage);
+        }
+        catch (Exception ex)
+        {
+            // Errors are logged rather than shown, so a failed preview leaves the list usable.
+            VXNLog.Error(ex);
+        }
+
+    }
+
+    private void OnSelectionChanged(object? sender, EventArgs e)
+    {
+        int selectedRow = fileGrid.SelectedRows[0].Index;
+
+        //===============================
+        // 番号の取得
+        //===============================
+        int num = selectedRow - 1;
+
+        // 選択行を選択状態にする
+        if (0 <= num && fileGrid.Rows.Count > 0)
+        {
+            // This runs only when a previous row exists. On row 0, num is -1 and the selection
+            // stays where it is.
+            fileGrid.Rows[num].Selected = true;
+
+            PreviewFile(num);
+        }
+
+        // 先頭だったら前へボタンを無効化する
+        {
+            previousButton2.ToggleSecondaryImage = !(fileGrid.Rows.Count > selectedRow);
+            nextButton2.ToggleSecondaryImage = fileGrid.Rows.Count <= 0 || num - 1 < 0;
+        }
+
+        previousButton2.EnabledButton = !previousButton2.ToggleSecondaryImage;
+        nextButton2.EnabledButton = !nextButton2.ToggleSecondaryImage;
+    }
+
+    private void UpdateNavigationButtons(object sender, EventArgs e)
+    {
+        int selectedRow = fileGrid.SelectedRows[0].Index;
+
+        //===============================
+        // 番号の取得
+        //===============================
+        int num = selectedRow + 1;
+
+        // 選択行を選択状態にする
+        if (fileGrid.Rows.Count > num)
+        {
+            // This runs only when a following row exists. On the last row, num equals the row
+            // count and nothing moves.
+            fileGrid.Rows[num].Selected = true;
+
+            this.PreviewFile(num);
+        }
+
+        // 最後だったら次へボタンを無効化する
+        {
+            previousButton2.ToggleSecondaryImage = !(fileGrid.Rows.Count > num + 1);
+            nextButton2.ToggleSecondaryImage = fileGrid.Rows.Count <= 0 || selectedRow < 0;
+        }
+
+        nextButton2.EnabledButton = !nextButton2.ToggleSecondaryImage;
+        previousButton2.EnabledButton = !previousButton2.ToggleSecondaryImage;
+    }
+
+    private void OnOpenFileClicked(object? sender, EventArgs e)
+    {
+        if (this.openFileDialog.ShowDialog() == DialogResult.OK)
+        {
+            this.LoadFiles(this.openFileDialog.FileNames);
+        }
+    }
+
+    protected override void Dispose(bool disposing)
+    {
+        if (disposing && (components != null))
+        {
+            components.Dispose();
+        }
+        base.Dispose(disposing);
+    }
+
+    #endregion
+}

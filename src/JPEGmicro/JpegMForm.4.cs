@@ -1,0 +1,210 @@
+using System;
+using System.ComponentModel;
+using System.Drawing;
+using System.IO;
+using System.Threading;
+using System.Windows.Forms;
+
+using ComponentFactory.Krypton.Toolkit;
+
+using App.Collections;
+using VXNFramework.Animation;
+using VXNFramework.Async;
+using VXNFramework.Graphic;
+
+namespace JPEGmicro
+{
+    public partial class JpegMForm : KryptonForm
+    {
+        private sealed partial class FileListProcessor
+        {
+            internal sealed partial class GridRowLoader
+            {
+                /// <summary>
+                /// Adds every collected row to the bound table, sorts once by the title column,
+                /// re-enables the buttons and reports how many rows were loaded.
+                /// </summary>
+                public void Populate()
+                {
+                    KryptonDataGridView grid = Owner.Form.fileGrid;
+                    // Layout stays suspended while rows are added so the grid is not laid out
+                    // again for each row; ResumeLayout below ends it.
+                    grid.SuspendLayout();
+                    foreach (object[] row in Rows)
+                    {
+                        Owner.Form.fileTable.Rows.Add(row);
+                    }
+                    // Sorting once after all rows are in avoids re-sorting on every insert.
+                    Owner.Form.fileGrid.Sort(Owner.Form.fileGrid.Columns[Owner.Form.titleColumnIndex], ListSortDirection.Ascending);
+                    Owner.Form.fileGrid.ResumeLayout();
+                    Owner.Form.toggleButton.EnabledButton = true;
+                    Owner.Form.cancelButton.EnabledButton = true;
+                    if (Owner.Form.fileGrid.Rows.Count <= 0)
+                    {
+                        if (Owner.Form.fileGrid.Rows.Count == 0)
+                        {
+                            Owner.Form.previewPanel.Visible = true;
+                            Owner.Form.ShowError(Owner.Form.emptyText);
+                        }
+                        else
+                        {
+                            Owner.Form.ShowError(Owner.Form.closeCaption);
+                        }
+                    }
+                    else if (Owner.Form.fileGrid.Rows.Count == 1)
+                    {
+                        Owner.Form.ShowError(Owner.Form.fileGrid.RowCount + StringResolver.Lookup(9294));
+                    }
+                    else
+                    {
+                        Owner.Form.ShowError(Owner.Form.fileGrid.RowCount + StringResolver.Lookup(9284));
+                    }
+                    // The loading animation is stopped only after the grid and message are
+                    // updated.
+                    Owner.Form.pieGraph.LoadingAnimationAbort();
+                }
+            }
+        }
+
+        private sealed class FormContext
+        {
+            public JpegMForm Form;
+            public Action Callback;
+        }
+
+        private sealed class PanelLayoutState
+        {
+            public FormContext Context;
+            public int Target;
+
+            /// <summary>
+            /// Slides the progress panel left from x = 0; the loop sleeps between frames and hands
+            /// each location change to the form through VXNAsync.Invoker.
+            /// </summary>
+            public void RunSlide()
+            {
+                SlideStep step = new SlideStep();
+                step.Parent = this;
+                step.Context = Context;
+                step.Position = 0;
+                Action update = null;
+                while (step.Position < Target)
+                {
+                    if (update == null)
+                    {
+                        // One delegate is reused for every frame; it reads the shared step's
+                        // Position when it runs.
+                        update = new Action(step.UpdateLocation);
+                    }
+                    VXNAsync.Invoker(Context.Form, update);
+                    Thread.Sleep(1);
+                    // Position eases from 0 toward Target, so with Target 300 the panel moves from
+                    // x = 0 toward x = -300.
+                    step.Position = VXNEasingController.EasingOutController(step.Position, Target, 7);
+                }
+                VXNAsync.Invoker(Context.Form, new Action(ShowPanel));
+                if (Context.Callback != null)
+                {
+                    // The callback runs on the thread running this loop.
+                    Context.Callback();
+                }
+            }
+
+            private void ShowPanel()
+            {
+                Context.Form.progressPanel.Visible = false;
+            }
+
+            internal sealed class SlideStep
+            {
+                public PanelLayoutState Parent;
+                public FormContext Context;
+                public int Position;
+
+                public void UpdateLocation()
+                {
+                    Context.Form.progressPanel.Location = new Point(-Position, 0);
+                }
+            }
+        }
+
+        private sealed class AnchorAnimator
+        {
+            public FormContext Context;
+            public int Start;
+
+            public void RunAnchor()
+            {
+                // With Start 300, the panel moves from x = -300 until Position reaches 301.
+                int end = Start + 1;
+                AnchorStep step = new AnchorStep();
+                Action update = null;
+                step.Parent = this;
+                step.Context = Context;
+                step.Position = 0;
+                while (step.Position < end)
+                {
+                    if (update == null)
+                    {
+                        update = new Action(step.ApplyLocation);
+                    }
+                    VXNAsync.Invoker(Context.Form, update);
+                    Thread.Sleep(1);
+                    step.Position = VXNEasingController.EasingOutController(step.Position, end, 7);
+                }
+                VXNAsync.Invoker(Context.Form, new Action(ApplyAnchor));
+                if (Context.Callback != null)
+                {
+                    Context.Callback();
+                }
+            }
+
+            private void ApplyAnchor()
+            {
+                // The anchor is set only after the slide has finished.
+                Context.Form.progressPanel.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
+            }
+
+            internal sealed class AnchorStep
+            {
+                public AnchorAnimator Parent;
+                public FormContext Context;
+                public int Position;
+
+                public void ApplyLocation()
+                {
+                    Context.Form.progressPanel.Location = new Point(-Parent.Start + Position, 0);
+                }
+            }
+        }
+
+        private sealed class ImageLoadRequest
+        {
+            public string FilePath;
+            public JpegMForm Form;
+
+            public void LoadImage()
+            {
+                VXNAsync.Invoker(Form, new Action(ShowImage));
+            }
+
+            public void ShowImage()
+            {
+                // Image.FromFile keeps the file open while the image is alive.
+                Form.imageViewer.Image = null;
+                Size size = VXNImageLoader.GetImageSizeReadFromFile(FilePath);
+                Form.imageViewer.Image = Image.FromFile(FilePath);
+                Form.statusLabelFile.Text = string.Format(StringResolver.Lookup(9177), size.Width, size.Height);
+                Form.infoLabel.Text = Path.GetFileName(FilePath);
+            }
+        }
+
+        private struct FileItem
+        {
+            public string    Name;
+            public int       Size;
+            public bool      IsSelected;
+            public string    Path;
+        };
+    }
+}
