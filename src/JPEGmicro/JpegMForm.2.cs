@@ -12,6 +12,8 @@ using System.Windows.Forms;
 using VXNFramework.Controls.FormBasis.Button;
 using VXNFramework.Utilities;
 using VXNFramework.Logging;
+using VXNFramework.Threads;
+using Microsoft.WindowsAPICodePack.Taskbar;
 
 public partial class JpegMForm : KryptonForm
 {
@@ -150,6 +152,100 @@ public partial class JpegMForm : KryptonForm
         }
     }
 
+    /// <summary>
+    /// Starts a run over the checked rows in the background. Where the settings save to a folder of
+    /// the user's choice, it is asked for first, and cancelling it starts nothing.
+    /// </summary>
+    private void StartProcessing()
+    {
+        if (Config.Instance.SaveTo == Config.SaveToType.Choose)
+        {
+            using (FolderBrowserDialog dialog = new FolderBrowserDialog())
+            {
+                if (dialog.ShowDialog() != DialogResult.OK)
+                {
+                    return;
+                }
+                currentFolder = dialog.SelectedPath;
+            }
+        }
+
+        isProcessing = false;
+        toggleButton.ToggleSecondaryImage = true;
+
+        BatchRunner runner = new BatchRunner();
+        runner.Form = this;
+
+        VXNAsync.AsyncExecuter(runner.ProcessRows);
+    }
+
+    private void OnMenuHidden()
+    {
+        this.Invoker(StartProcessing);
+    }
+
+    /// <summary>
+    /// Works out where the smaller file goes from the settings copied for the run, then optimises
+    /// the photo. An existing file other than the photo itself is replaced only when overwriting is
+    /// on; otherwise the row is marked skipped.
+    /// </summary>
+    private void HyperProcess(FileItem item)
+    {
+        string folder = saveTarget == Config.SaveToType.Desktop ? Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory)
+            : saveTarget == Config.SaveToType.Choose ? currentFolder
+            : Path.GetDirectoryName(item.Name);
+        string fileName = (isDebugMode ? lastOpenedFolder : "") + Path.GetFileNameWithoutExtension(item.Name)
+            + (isSilentStartup ? lastSavedFolder : "") + Path.GetExtension(item.Name);
+        item.Path = Path.Combine(folder, fileName);
+
+        if (!isFirstLoad && item.Path != item.Name && File.Exists(item.Path))
+        {
+            ProcessCallbacks callbacks = new ProcessCallbacks();
+            callbacks.RowIndex = item.Size;
+            callbacks.Form = this;
+            this.Invoker(callbacks.SetSkippedStatus);
+            return;
+        }
+
+        OptimizeFile(item);
+    }
+
+    private void Converting(object sender, VXNParallelProcessor<FileItem>.ProcessEventArg e)
+    {
+        RowCompletionHandler handler = new RowCompletionHandler();
+        handler.Form = this;
+        handler.Args = e;
+        handler.ScrollRowIndex = e.item.Size;
+
+        this.Invoker(handler.SetRowPending);
+    }
+
+    private void DrawProcessBar(object sender, VXNParallelProcessor<FileItem>.ProcessEventArg e)
+    {
+        int done;
+        lock (syncRoot)
+        {
+            done = ++pendingCount;
+        }
+
+        pieGraph.CurrentValue = done;
+        SetTaskProgressValue(done, totalCount);
+    }
+
+    /// <summary>
+    /// Raised once the workers have finished, after a stop too: the window goes back to idle and
+    /// shows the totals of the finished rows.
+    /// </summary>
+    private void ProcessCompleted(object sender, EventArgs e)
+    {
+        SizeTotalsUpdater updater = new SizeTotalsUpdater();
+        updater.Form = this;
+
+        this.Invoker(() => toggleButton.ToggleSecondaryImage = false);
+        SetTaskProgressState(TaskbarProgressBarState.NoProgress);
+        this.Invoker(updater.UpdateTotals);
+    }
+
     private void ShowMessage(string text)
     {
         MessageContext context = new MessageContext();
@@ -231,15 +327,19 @@ public partial class JpegMForm : KryptonForm
             // 二重追加禁止対応
             if (processedPaths.Contains(path) == false)
             {
-                // The row values, in order, are a true flag, the icon, the file name, the initial
-                // status text, the size in bytes and the full path.
+                // The row values, in column order, are a true flag, the icon, the file name, the full
+                // path (the thumbnail's source), the size in bytes, the compressed size and the saving
+                // (empty until the file is done), the initial status text and the full path.
                 fileList.Add(new object[]
                 {
                     true,
                     fileIcon,
                     Path.GetFileName(path),
-                    "WAITING",
+                    path,
                     new FileInfo(path).Length,
+                    null,
+                    null,
+                    "WAITING",
                     path,
                 });
 

@@ -15,6 +15,9 @@ namespace JPEGmicro
     {
         private sealed partial class BatchRunner
         {
+            public JpegMForm Form;
+            public Queue<FileItem> PendingItems = new Queue<FileItem>();
+
             public void ProcessRows()
             {
                 try

@@ -329,7 +329,7 @@ namespace JPEGmicro
             previewPanel2.Name = StringResolver.Lookup(15750);
             toolTip.SetToolTip(previewPanel2, resources.GetString(StringResolver.Lookup(15785)));
             previewPanel2.Click += previewPanel2_Click;
-            previewPanel2.MouseMove += previewPanel2_MouseMove;
+            previewPanel2.MouseMove += OnMouseDragWindow;
             resources.ApplyResources(previousButton2, StringResolver.Lookup(15792));
             previousButton2.BackColor = System.Drawing.Color.Transparent;
             previousButton2.EnableAutoGrayScale = ResourceArrays.GetInt(2) != 0;
@@ -418,8 +418,8 @@ namespace JPEGmicro
             previewPanel.Name = StringResolver.Lookup(16183);
             previewPanel.StateCommon.Color1 = System.Drawing.Color.FromArgb(ResourceArrays.GetInt(50), ResourceArrays.GetInt(50), ResourceArrays.GetInt(70));
             toolTip.SetToolTip(previewPanel, resources.GetString(StringResolver.Lookup(16192)));
-            previewPanel.DragDrop += previewPanel_DragDrop;
-            previewPanel.DragEnter += previewPanel_DragEnter;
+            previewPanel.DragDrop += OnFileDropOnGrid;
+            previewPanel.DragEnter += OnDragOverEffect;
             resources.ApplyResources(emptyLabel, StringResolver.Lookup(16213));
             emptyLabel.AllowDrop = ResourceArrays.GetInt(1) != 0;
             emptyLabel.Name = StringResolver.Lookup(16213);
@@ -606,7 +606,7 @@ namespace JPEGmicro
             graphLabel.Values.ExtraText = resources.GetString(StringResolver.Lookup(15866));
             graphLabel.Values.ImageTransparentColor = (System.Drawing.Color)resources.GetObject(StringResolver.Lookup(15879));
             graphLabel.Values.Text = resources.GetString(StringResolver.Lookup(15932));
-            graphLabel.MouseMove += graphLabel_MouseMove;
+            graphLabel.MouseMove += OnMouseDragWindow;
             resources.ApplyResources(cancelButton, StringResolver.Lookup(15938));
             cancelButton.BackColor = System.Drawing.Color.Transparent;
             cancelButton.EnableAutoGrayScale = ResourceArrays.GetInt(2) != 0;

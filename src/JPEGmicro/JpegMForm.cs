@@ -10,7 +10,6 @@ using System.Runtime.InteropServices;
 
 using ComponentFactory.Krypton.Toolkit;
 
-using VXNFramework.IO;
 using VXNFramework.Fonts;
 
 using App.Collections;
@@ -30,8 +29,8 @@ namespace JPEGmicro
         volatile bool isProcessing;
 
         /// <summary>
-        /// titleColumnIndex and defaultSpacing come from the same resource entry. defaultSpacing is
-        /// also the row column that receives the finished thumbnail in OnFileRowChanged.
+        /// titleColumnIndex and defaultSpacing come from the same resource entry. thumbnailColumnIndex
+        /// is the row column that receives the finished thumbnail in OnFileRowChanged.
         /// </summary>
         int defaultSpacing = ResourceArrays.GetInt(3),
             defaultMargin,
@@ -383,7 +382,7 @@ namespace JPEGmicro
                     {
                         image = conformRoundRectangle.GetRoundedImageBorder(image, Color.LightGray, ResourceArrays.GetInt(3), (float)ResourceArrays.GetInt(3));
                     }
-                    e.Row[defaultSpacing] = image;
+                    e.Row[thumbnailColumnIndex] = image;
                 });
             }
         }
@@ -433,6 +432,73 @@ namespace JPEGmicro
         private void OnDragOverEffect(object sender, System.Windows.Forms.DragEventArgs e)
         {
             e.Effect = (DragDropEffects)ResourceArrays.GetInt(37);
+        }
+
+        /// <summary>
+        /// The constructor hides the top bar's buttons, its line and the message label; they show
+        /// once the window is up.
+        /// </summary>
+        private void JpegMForm_Shown(object sender, System.EventArgs e)
+        {
+            toggleButton.Visible = true;
+            cancelButton.Visible = true;
+            fitButton.Visible = true;
+            overlayPanel.Visible = true;
+            graphLabel.Visible = true;
+        }
+
+        private void JpegMForm_Resize(object sender, System.EventArgs e)
+        {
+            // An open preview keeps covering the list, as ApplyLayout sized it.
+            if (progressPanel.Visible)
+            {
+                progressPanel.Size = mainPanel.Size;
+            }
+        }
+
+        private void menuButton_Click(object sender, System.EventArgs e)
+        {
+            if (slideMenu.IsMenuShown)
+            {
+                slideMenu.HideMenu2(null);
+                return;
+            }
+            slideMenu.ShowMenu(menuPanel);
+        }
+
+        private void fileGrid_CellDoubleClick(object sender, DataGridViewCellEventArgs e)
+        {
+            // The header row has index -1 and previews nothing.
+            if (e.RowIndex < 0)
+            {
+                return;
+            }
+            PreviewFile(e.RowIndex);
+            ApplyLayout(1, null);
+        }
+
+        private void previousButton_Click(object sender, System.EventArgs e)
+        {
+            // Closes the preview.
+            ApplyLayout(0, null);
+        }
+
+        private void nextButton_Click(object sender, System.EventArgs e)
+        {
+            // It bears the menu button's art: the preview closes and the settings menu opens.
+            ApplyLayout(0, () => VXNFramework.Async.VXNAsync.Invoker(this, () => menuButton_Click(sender, e)));
+        }
+
+        private void previewPanel2_Click(object sender, System.EventArgs e)
+        {
+        }
+
+        private void gridPanel_Click(object sender, System.EventArgs e)
+        {
+        }
+
+        private void gridPanel_MouseHover(object sender, System.EventArgs e)
+        {
         }
 
         System.ComponentModel.IContainer components;

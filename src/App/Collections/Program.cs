@@ -16,6 +16,9 @@ namespace App.Collections
             // message is shown.
             try
             {
+                // An exception in one of the window's handlers is logged and the window goes on, as
+                // Windows' own exception dialog lets it; Mono would otherwise close the program.
+                Application.ThreadException += (sender, e) => VXNLog.Error(e.Exception);
                 Application.EnableVisualStyles();
                 Application.SetCompatibleTextRenderingDefault(false);
                 Application.Run(new JpegMForm());

@@ -1,0 +1,89 @@
+using System.Drawing;
+using System.IO;
+using System.Windows.Forms;
+using Xunit;
+
+namespace JPEGmicro.Tests
+{
+    public class WindowTests
+    {
+        [Fact]
+        public void DoubleClickPreviewsARowItsButtonsStepThroughTheListAndCloseIt()
+        {
+            using (App app = new App())
+            {
+                app.Load(3, app.Photo("a.jpg"), app.Photo("b.jpg", 200), app.Photo("c.jpg"));
+                Control preview = app.Get<Control>("progressPanel");
+                PictureBox viewer = app.Get<PictureBox>("imageViewer");
+                app.On(() => app.Grid.Rows[0].Selected = true);
+
+                app.Raise(app.Grid, "OnCellDoubleClick", new DataGridViewCellEventArgs(2, 0));
+                app.Wait(() => preview.Visible && preview.Left == 0 && app.Text("infoLabel") == "a.jpg");
+                Assert.Equal(new Size(320, 240), app.On(() => viewer.Image.Size));
+                Assert.Equal("9177", app.Message);
+
+                app.Click("previousButton2");
+                app.Wait(() => app.Text("infoLabel") == "b.jpg" && viewer.Image.Size == new Size(200, 150));
+                app.Click("nextButton2");
+                app.Wait(() => app.Text("infoLabel") == "a.jpg");
+
+                app.Click("previousButton");
+                app.Wait(() => !preview.Visible);
+
+                dynamic menu = app.Get<object>("slideMenu");
+                app.Raise(app.Grid, "OnCellDoubleClick", new DataGridViewCellEventArgs(2, 1));
+                app.Wait(() => preview.Visible && preview.Left == 0);
+                app.Click("nextButton");
+                app.Wait(() => !preview.Visible && menu.IsMenuShown);
+            }
+        }
+
+        [Fact]
+        public void SettingsChangedInTheMenuChangeTheNextRunAndSurviveARestart()
+        {
+            using (App app = new App())
+            {
+                string photo = app.Photo("a.jpg"), copy = Path.Combine(app.Folder, "a-small.jpg");
+                byte[] original = File.ReadAllBytes(photo);
+                app.Load(1, photo);
+                dynamic slide = app.Get<object>("slideMenu");
+                MenuPanel menu = app.Get<MenuPanel>("menuPanel");
+
+                app.Click("menuButton");
+                app.Wait(() => slide.IsMenuShown);
+                app.On(() =>
+                {
+                    ((CheckBox)menu.Controls["UseSufix"]).Checked = true;
+                    menu.Controls["SufixText"].Text = "-small";
+                });
+                // Started with the menu open, the run begins once the menu has closed.
+                app.Run();
+                Assert.False(app.On(() => (bool)slide.IsMenuShown));
+                Assert.Equal(original, File.ReadAllBytes(photo));
+                long lossless = new FileInfo(copy).Length;
+                Assert.True(lossless < original.Length);
+
+                app.On(() =>
+                {
+                    ((CheckBox)menu.Controls["EnableLossyModeForJPEG"]).Checked = true;
+                    ((NumericUpDown)menu.Controls["Quality"]).Value = 30;
+                });
+                // The copy exists and isn't the photo: it stays until overwriting is on.
+                app.Run();
+                Assert.Equal("StatusSkipped", app.Cell(0, 7));
+                Assert.Equal(lossless, new FileInfo(copy).Length);
+                app.On(() => ((CheckBox)menu.Controls["OverwriteFiles"]).Checked = true);
+                app.Run();
+                Assert.True(new FileInfo(copy).Length < lossless);
+            }
+            using (App app = new App(fresh: false))
+            {
+                MenuPanel menu = app.Get<MenuPanel>("menuPanel");
+                Assert.Equal(30, Config.Instance.Quality);
+                Assert.Equal("-small", Config.Instance.SufixText);
+                app.Click("menuButton");
+                app.Wait(() => ((CheckBox)menu.Controls["OverwriteFiles"]).Checked && menu.Controls["SufixText"].Text == "-small");
+            }
+        }
+    }
+}
