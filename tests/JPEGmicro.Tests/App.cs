@@ -126,12 +126,15 @@ namespace JPEGmicro.Tests
             get { return On(() => Get<ToolStripItem>("statusLabelFile").Text); }
         }
 
-        /// <summary>Presses the start button and waits for the run to end.</summary>
+        /// <summary>
+        /// Presses the start button and waits for the run to end: each run makes a new processor,
+        /// and the button goes back to idle once it has finished.
+        /// </summary>
         public void Run()
         {
+            object processor = Get<object>("thumbnailProcessor");
             Click("toggleButton");
-            Wait(() => Running);
-            Wait(() => !Running);
+            Wait(() => !Running && Get<object>("thumbnailProcessor") != processor);
         }
 
         public bool Running
