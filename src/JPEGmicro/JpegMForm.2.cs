@@ -457,6 +457,7 @@ public partial class JpegMForm : KryptonForm
         {
             // This runs only when a previous row exists. On row 0, num is -1 and the selection
             // stays where it is.
+            fileGrid.ClearSelection();
             fileGrid.Rows[num].Selected = true;
 
             PreviewFile(num);
@@ -486,6 +487,7 @@ public partial class JpegMForm : KryptonForm
         {
             // This runs only when a following row exists. On the last row, num equals the row
             // count and nothing moves.
+            fileGrid.ClearSelection();
             fileGrid.Rows[num].Selected = true;
 
             this.PreviewFile(num);

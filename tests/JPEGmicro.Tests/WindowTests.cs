@@ -12,23 +12,28 @@ namespace JPEGmicro.Tests
         {
             using (App app = new App())
             {
-                app.Load(3, app.Photo("a.jpg"), app.Photo("b.jpg", 200), app.Photo("c.jpg"));
+                app.Load(4, app.Photo("a.jpg"), app.Photo("b.jpg", 200), app.Photo("c.jpg"), app.Photo("d.jpg"));
                 Control preview = app.Get<Control>("progressPanel");
                 PictureBox viewer = app.Get<PictureBox>("imageViewer");
-                app.On(() => app.Grid.Rows[0].Selected = true);
+                // The click that comes before a double-click makes the row the current one.
+                app.On(() => app.Grid.CurrentCell = app.Grid[2, 1]);
 
-                app.Raise(app.Grid, "OnCellDoubleClick", new DataGridViewCellEventArgs(2, 0));
-                app.Wait(() => preview.Visible && preview.Left == 0 && app.Text("infoLabel") == "a.jpg");
-                Assert.Equal(new Size(320, 240), app.On(() => viewer.Image.Size));
+                app.Raise(app.Grid, "OnCellDoubleClick", new DataGridViewCellEventArgs(2, 1));
+                app.Wait(() => preview.Visible && preview.Left == 0 && app.Text("infoLabel") == "b.jpg");
+                Assert.Equal(new Size(200, 150), app.On(() => viewer.Image.Size));
                 Assert.Equal("9177", app.Message);
 
-                app.Click("previousButton2");
-                app.Wait(() => app.Text("infoLabel") == "b.jpg" && viewer.Image.Size == new Size(200, 150));
-                app.Click("nextButton2");
-                app.Wait(() => app.Text("infoLabel") == "a.jpg");
+                // previousButton2 steps forward, nextButton2 back; the first row has none before it.
+                foreach (string step in new[] { "previousButton2:c", "previousButton2:d", "nextButton2:c", "nextButton2:b", "nextButton2:a", "nextButton2:a" })
+                {
+                    app.Click(step.Split(':')[0]);
+                    app.Wait(() => app.Text("infoLabel") == step.Split(':')[1] + ".jpg");
+                }
 
                 app.Click("previousButton");
                 app.Wait(() => !preview.Visible);
+                Assert.Equal(0, app.On(() => app.Grid.SelectedRows[0].Index));
+                Assert.Equal(1, app.On(() => app.Grid.SelectedRows.Count));
 
                 dynamic menu = app.Get<object>("slideMenu");
                 app.Raise(app.Grid, "OnCellDoubleClick", new DataGridViewCellEventArgs(2, 1));
@@ -81,8 +86,17 @@ namespace JPEGmicro.Tests
                 MenuPanel menu = app.Get<MenuPanel>("menuPanel");
                 Assert.Equal(30, Config.Instance.Quality);
                 Assert.Equal("-small", Config.Instance.SufixText);
+                dynamic slide = app.Get<object>("slideMenu");
+                Control button = app.Get<Control>("menuButton");
                 app.Click("menuButton");
                 app.Wait(() => ((CheckBox)menu.Controls["OverwriteFiles"]).Checked && menu.Controls["SufixText"].Text == "-small");
+                Control area = app.On(() => menu.Parent);
+                app.Wait(() => area.Left == area.Parent.ClientSize.Width - area.Width);
+                Assert.False(app.On(() => button.RectangleToScreen(button.ClientRectangle).IntersectsWith(area.RectangleToScreen(area.ClientRectangle))));
+
+                // With the list empty the start button does nothing: the menu button closes the menu.
+                app.Click("menuButton");
+                app.Wait(() => !slide.IsMenuShown && area.Left == area.Parent.ClientSize.Width);
             }
         }
     }

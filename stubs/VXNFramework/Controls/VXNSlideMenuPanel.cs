@@ -1,5 +1,5 @@
 // Stand-in for VXNFramework's slide menu panel (the maker's own framework, which can't be had): holds a
-// main panel and slides a menu area in over it from the right edge.
+// main panel and slides a menu area in from the right edge, the main panel narrowing to make room.
 using System;
 using System.Drawing;
 using System.Threading;
@@ -18,6 +18,8 @@ namespace VXNFramework.Controls.FormBasis.Panel
         public VXNSlideMenuPanel()
         {
             Controls.Add(menu);
+            // The main panel gives the menu area its room, so what lies under it stays in reach.
+            menu.LocationChanged += (s, e) => Padding = new Padding(0, 0, Math.Max(0, ClientSize.Width - menu.Left), 0);
         }
 
         public int MenuWidth { get; set; } = 200;
