@@ -47,8 +47,8 @@ namespace JPEGmicro.Tests
                 app.Load(12, app.Folder);
 
                 app.Click("toggleButton");
-                // Once a photo is at work (its status moved on from the processing text), stop.
-                app.Wait(() => Enumerable.Range(0, 12).Any(r => app.Grid[7, r].Value.ToString().StartsWith("Status")));
+                // Once a photo is at work or done (its status moved on from the processing text), stop.
+                app.Wait(() => Enumerable.Range(0, 12).Any(r => app.Grid[7, r].Value.ToString().StartsWith("Status") || "92759266".Equals(app.Grid[7, r].Value)));
                 app.Click("toggleButton");
 
                 app.Wait(() => !app.Running);
