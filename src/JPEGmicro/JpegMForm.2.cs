@@ -140,8 +140,10 @@ public partial class JpegMForm : KryptonForm
             // 進捗状況を更新
             this.Invoker(state.SetSizeCells);
         }
-        catch (Exception)
+        catch (Exception ex)
         {
+            VXNLog.Error(ex);
+
             // 進捗状況を更新
             this.Invoker(callbacks.SetCanceledStatus);
         }

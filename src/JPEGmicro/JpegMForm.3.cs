@@ -217,10 +217,12 @@ namespace JPEGmicro
 
                 public void AnimatePieStep()
                 {
-                    Parent.Form.pieGraph.Maximum = (int)Parent.OriginalTotal;
+                    // Totals past int's range are scaled down together, so the pie keeps their ratio.
+                    long scale = Math.Max(Parent.OriginalTotal, Parent.CompressedTotal) / int.MaxValue + 1;
+                    Parent.Form.pieGraph.Maximum = (int)(Parent.OriginalTotal / scale);
                     Parent.Form.pieGraph.PieForeColor = Parent.Form.secondaryColor;
                     Parent.Form.pieGraph.AlertColor = Parent.Form.secondaryColor;
-                    Parent.Form.pieGraph.AnimatePie((int)Parent.CompressedTotal, null);
+                    Parent.Form.pieGraph.AnimatePie((int)(Parent.CompressedTotal / scale), null);
                     // The summary labels are set through Invoker so they are written on the form's
                     // thread.
                     VXNAsync.Invoker(Parent.Form, new Action(ShowSummary));

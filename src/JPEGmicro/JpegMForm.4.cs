@@ -190,8 +190,11 @@ namespace JPEGmicro
 
             public void ShowImage()
             {
-                // Image.FromFile keeps the file open while the image is alive.
+                // Image.FromFile keeps the file open while the image is alive, so the one shown
+                // before is disposed once the viewer has let it go.
+                Image previous = Form.imageViewer.Image;
                 Form.imageViewer.Image = null;
+                previous?.Dispose();
                 Size size = VXNImageLoader.GetImageSizeReadFromFile(FilePath);
                 Form.imageViewer.Image = Image.FromFile(FilePath);
                 Form.statusLabelFile.Text = string.Format(StringResolver.Lookup(9177), size.Width, size.Height);

@@ -370,19 +370,31 @@ namespace JPEGmicro
                     return;
                 }
                 // The thumbnail is built off the calling thread. The lambda captures e, so it uses
-                // the row that raised the event.
+                // the row that raised the event; the path is read here, while the row is in the table.
+                string path = e.Row[nameColumnIndex] as String;
                 VXNFramework.Async.VXNAsync.AsyncExecuter(delegate ()
                 {
                     VXNFramework.Images.BitmapEditor bitmapEditor = new VXNFramework.Images.BitmapEditor();
+                    Image image;
                     // The bitmap is resized to a fixed 34 by 34 box with a transparent background.
-                    Image image = bitmapEditor.ResizeImage(VXNFramework.Media.Thumbnail.NaturalThumbnail.GetBitmap(e.Row[nameColumnIndex] as String, sizeColumnIndex, sizeColumnIndex), new Size(34, 34), 0.0, new Point(ResourceArrays.GetInt(3), ResourceArrays.GetInt(3)), new Size(ResourceArrays.GetInt(5), ResourceArrays.GetInt(5)), Color.Transparent);
-                    // The helper is disposed by using, and the rounded image it returns replaces
-                    // the resized one.
-                    using (ConformRoundRectangle conformRoundRectangle = new ConformRoundRectangle())
+                    using (Bitmap thumbnail = VXNFramework.Media.Thumbnail.NaturalThumbnail.GetBitmap(path, sizeColumnIndex, sizeColumnIndex))
                     {
-                        image = conformRoundRectangle.GetRoundedImageBorder(image, Color.LightGray, ResourceArrays.GetInt(3), (float)ResourceArrays.GetInt(3));
+                        image = bitmapEditor.ResizeImage(thumbnail, new Size(34, 34), 0.0, new Point(ResourceArrays.GetInt(3), ResourceArrays.GetInt(3)), new Size(ResourceArrays.GetInt(5), ResourceArrays.GetInt(5)), Color.Transparent);
                     }
-                    e.Row[thumbnailColumnIndex] = image;
+                    // The helper and the resized image are disposed by using, and the rounded image
+                    // it returns replaces the resized one.
+                    using (ConformRoundRectangle conformRoundRectangle = new ConformRoundRectangle())
+                    using (Image resized = image)
+                    {
+                        image = conformRoundRectangle.GetRoundedImageBorder(resized, Color.LightGray, ResourceArrays.GetInt(3), (float)ResourceArrays.GetInt(3));
+                    }
+                    // The bound row is written on the form's thread, and only while it is still in
+                    // the table: a reset list has detached it.
+                    VXNFramework.Async.VXNAsync.Invoker(this, delegate ()
+                    {
+                        if (e.Row.RowState != DataRowState.Detached)
+                            e.Row[thumbnailColumnIndex] = image;
+                    });
                 });
             }
         }

@@ -1,7 +1,9 @@
 using System;
+using System.Data;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
 using Xunit;
 
@@ -69,12 +71,16 @@ namespace JPEGmicro.Tests
         {
             using (App app = new App(new Config { ShowThumbNail = true }))
             {
+                int window = app.On(() => Thread.CurrentThread.ManagedThreadId), writer = 0;
+                app.Get<DataTable>("fileTable").ColumnChanged += (sender, e) => writer = Thread.CurrentThread.ManagedThreadId;
                 app.Load(1, app.Photo("a.jpg"));
 
                 Assert.True(app.On(() => app.Grid.Columns[1].Visible));
                 app.Wait(() => app.Grid[1, 0].Value is Image && ((Image)app.Grid[1, 0].Value).Size == new Size(34, 34));
                 Bitmap thumbnail = app.On(() => (Bitmap)app.Grid[1, 0].Value);
                 Assert.Equal(0, app.On(() => thumbnail.GetPixel(0, 0).A));
+                // The picture goes into the bound row on the window's thread.
+                Assert.Equal(window, writer);
             }
         }
     }

@@ -20,7 +20,8 @@ namespace JPEGmicro.Tests
 
                 app.Raise(app.Grid, "OnCellDoubleClick", new DataGridViewCellEventArgs(2, 1));
                 app.Wait(() => preview.Visible && preview.Left == 0 && app.Text("infoLabel") == "b.jpg");
-                Assert.Equal(new Size(200, 150), app.On(() => viewer.Image.Size));
+                Image shown = app.On(() => viewer.Image);
+                Assert.Equal(new Size(200, 150), app.On(() => shown.Size));
                 Assert.Equal("9177", app.Message);
 
                 // previousButton2 steps forward, nextButton2 back.
@@ -29,6 +30,8 @@ namespace JPEGmicro.Tests
                     app.Click(step.Split(':')[0]);
                     app.Wait(() => app.Text("infoLabel") == step.Split(':')[1] + ".jpg");
                 }
+                // The photo shown first was let go (disposed) once another took its place.
+                Assert.Throws<System.ArgumentException>(() => shown.Size);
 
                 app.Click("previousButton");
                 app.Wait(() => !preview.Visible);
