@@ -17,8 +17,6 @@ using Microsoft.WindowsAPICodePack.Taskbar;
 
 public partial class JpegMForm : KryptonForm
 {
-    #region CompiledWhitespace
-
     private void OptimizeFile(FileItem item)
     {
         ProcessCallbacks callbacks = new ProcessCallbacks();
@@ -521,6 +519,4 @@ public partial class JpegMForm : KryptonForm
         }
         base.Dispose(disposing);
     }
-
-    #endregion
 }
