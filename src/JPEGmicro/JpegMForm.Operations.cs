@@ -26,7 +26,7 @@ public partial class JpegMForm : KryptonForm
         string jobSourcePath = item.Name;
 
         // 処理が必要なファイルか事前に判定する
-        if (isProcessing)
+        if (stopRequested)
         {
             this.Invoker(callbacks.SetSuccessStatus);
             return;
@@ -66,17 +66,17 @@ public partial class JpegMForm : KryptonForm
             File.Copy(sourceTempPath, destTempPath, true);
 
             // Exif or CCI メタデータ除去
-            VXNAntelopeService.RemoveExifOrCCIWithExifTools(sourceTempPath, isMenuVisible, isThumbnailsLoaded, isMenuVisible);
+            VXNAntelopeService.RemoveExifOrCCIWithExifTools(sourceTempPath, removeExif, removeColorProfile, removeExif);
 
             AntelopeResult antelopeResult;
 
             // 画像最適化を行う場合
-            if (isDragging == true)
+            if (lossyMode == true)
             {
                 this.Invoker(callbacks.SetQueuedStatus);
 
                 // Anelopeで画像補正
-                antelopeResult = VXNAntelopeService.ConvertJPEG(sourceTempPath, jpegQuality, isAutoStart,
+                antelopeResult = VXNAntelopeService.ConvertJPEG(sourceTempPath, jpegQuality, progressive,
                     false, true, state.TotalSize);
 
                 // OptimizeJPEG runs on the converted file only after a Success or OriginalFallback
@@ -85,7 +85,7 @@ public partial class JpegMForm : KryptonForm
                 {
                     this.Invoker(callbacks.SetRetryStatus);
 
-                    antelopeResult = VXNAntelopeService.OptimizeJPEG(sourceTempPath, isAutoStart,
+                    antelopeResult = VXNAntelopeService.OptimizeJPEG(sourceTempPath, progressive,
                         false, true, state.TotalSize);
                 }
             }
@@ -94,7 +94,7 @@ public partial class JpegMForm : KryptonForm
                 this.Invoker(callbacks.SetWaitingStatus);
 
                 // Anelopeで最適化
-                antelopeResult = VXNAntelopeService.OptimizeJPEG(sourceTempPath, isAutoStart,
+                antelopeResult = VXNAntelopeService.OptimizeJPEG(sourceTempPath, progressive,
                     false, true, state.TotalSize);
 
             }
@@ -166,11 +166,11 @@ public partial class JpegMForm : KryptonForm
                 {
                     return;
                 }
-                currentFolder = dialog.SelectedPath;
+                chosenFolder = dialog.SelectedPath;
             }
         }
 
-        isProcessing = false;
+        stopRequested = false;
         toggleButton.ToggleSecondaryImage = true;
 
         BatchRunner runner = new BatchRunner();
@@ -192,13 +192,13 @@ public partial class JpegMForm : KryptonForm
     private void HyperProcess(FileItem item)
     {
         string folder = saveTarget == Config.SaveToType.Desktop ? Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory)
-            : saveTarget == Config.SaveToType.Choose ? currentFolder
+            : saveTarget == Config.SaveToType.Choose ? chosenFolder
             : Path.GetDirectoryName(item.Name);
-        string fileName = (isDebugMode ? lastOpenedFolder : "") + Path.GetFileNameWithoutExtension(item.Name)
-            + (isSilentStartup ? lastSavedFolder : "") + Path.GetExtension(item.Name);
+        string fileName = (usePrefix ? prefixText : "") + Path.GetFileNameWithoutExtension(item.Name)
+            + (useSufix ? sufixText : "") + Path.GetExtension(item.Name);
         item.Path = Path.Combine(folder, fileName);
 
-        if (!isFirstLoad && item.Path != item.Name && File.Exists(item.Path))
+        if (!overwriteFiles && item.Path != item.Name && File.Exists(item.Path))
         {
             ProcessCallbacks callbacks = new ProcessCallbacks();
             callbacks.RowIndex = item.Size;
@@ -225,7 +225,7 @@ public partial class JpegMForm : KryptonForm
         int done;
         lock (syncRoot)
         {
-            done = ++pendingCount;
+            done = ++doneCount;
         }
 
         pieGraph.CurrentValue = done;
@@ -325,7 +325,7 @@ public partial class JpegMForm : KryptonForm
             }
 
             // 二重追加禁止対応
-            if (processedPaths.Contains(path) == false)
+            if (listedPaths.Contains(path) == false)
             {
                 // The row values, in column order, are a true flag, the icon, the file name, the full
                 // path (the thumbnail's source), the size in bytes, the compressed size and the saving
@@ -346,7 +346,7 @@ public partial class JpegMForm : KryptonForm
                 // The path is recorded only after its row is added. A file reached again, by a
                 // later load or through an overlapping folder, is skipped. Matching is by exact
                 // string.
-                processedPaths.Add(path);
+                listedPaths.Add(path);
             }
         }
     }
@@ -426,7 +426,7 @@ public partial class JpegMForm : KryptonForm
         {
             ImageLoadRequest request = new ImageLoadRequest();
             request.Form = this;
-            request.FilePath = (string)fileGrid.Rows[selectedIndex].Cells[borderWidth].Value;
+            request.FilePath = (string)fileGrid.Rows[selectedIndex].Cells[sourcePathColumnIndex].Value;
 
             if (File.Exists(request.FilePath) == false)
             {

@@ -35,7 +35,7 @@ namespace JPEGmicro
                         Owner.Form.fileTable.Rows.Add(row);
                     }
                     // Sorting once after all rows are in avoids re-sorting on every insert.
-                    Owner.Form.fileGrid.Sort(Owner.Form.fileGrid.Columns[Owner.Form.titleColumnIndex], ListSortDirection.Ascending);
+                    Owner.Form.fileGrid.Sort(Owner.Form.fileGrid.Columns[Owner.Form.fileNameColumnIndex], ListSortDirection.Ascending);
                     Owner.Form.fileGrid.ResumeLayout();
                     Owner.Form.toggleButton.EnabledButton = true;
                     Owner.Form.cancelButton.EnabledButton = true;

@@ -23,7 +23,7 @@ namespace JPEGmicro
                 try
                 {
                     Form.totalCount = Form.fileGrid.Rows.Count;
-                    Form.pendingCount = 0;
+                    Form.doneCount = 0;
                     Form.ShowMessage(Properties.Message.StatusWaiting());
 
                     // The pie maximum counts every row, checked or not, and the taskbar starts
@@ -36,19 +36,19 @@ namespace JPEGmicro
 
                     // Config values are copied into form fields once per run, before any work is
                     // queued.
-                    Form.isMenuVisible = Config.Instance.RemoveExif;
-                    Form.isThumbnailsLoaded = Config.Instance.RemoveColorProfile;
-                    Form.isDragging = Config.Instance.EnableLossyModeForJPEG;
-                    Form.isFirstLoad = Config.Instance.OverwriteFiles;
+                    Form.removeExif = Config.Instance.RemoveExif;
+                    Form.removeColorProfile = Config.Instance.RemoveColorProfile;
+                    Form.lossyMode = Config.Instance.EnableLossyModeForJPEG;
+                    Form.overwriteFiles = Config.Instance.OverwriteFiles;
                     Form.saveTarget = Config.Instance.SaveTo;
-                    Form.isAutoStart = Config.Instance.Progress;
+                    Form.progressive = Config.Instance.Progress;
                     Form.jpegQuality = Config.Instance.Quality;
 
                     // These are static, so the values are shared by every JpegMForm instance.
-                    JpegMForm.isDebugMode = Config.Instance.UsePrefix;
-                    JpegMForm.isSilentStartup = Config.Instance.UseSufix;
-                    JpegMForm.lastSavedFolder = Config.Instance.SufixText;
-                    JpegMForm.lastOpenedFolder = Config.Instance.PrefixText;
+                    JpegMForm.usePrefix = Config.Instance.UsePrefix;
+                    JpegMForm.useSufix = Config.Instance.UseSufix;
+                    JpegMForm.sufixText = Config.Instance.SufixText;
+                    JpegMForm.prefixText = Config.Instance.PrefixText;
 
                     try
                     {
@@ -67,9 +67,9 @@ namespace JPEGmicro
                             // The cast throws if the check cell holds anything but a bool. The
                             // catch below then shows the message and returns before the processor
                             // is created.
-                            if ((bool)writer.Row.Cells[Form.defaultMargin].Value)
+                            if ((bool)writer.Row.Cells[Form.checkColumnIndex].Value)
                             {
-                                var path = (string)writer.Row.Cells[Form.borderWidth].Value;
+                                var path = (string)writer.Row.Cells[Form.sourcePathColumnIndex].Value;
                                 // FileItem.Size carries the grid row index, not a byte count.
                                 // RowCompletionHandler uses Args.item.Size as the row to update,
                                 // so it must stay the index.
@@ -94,17 +94,17 @@ namespace JPEGmicro
 
                     // All handlers are attached before Start, so the first items already raise
                     // BeforeProcess and AfterProcess.
-                    Form.thumbnailProcessor = new VXNParallelProcessor<FileItem>(new Action<FileItem>(Form.HyperProcess));
-                    Form.thumbnailProcessor.SetProcess(PendingItems);
-                    Form.thumbnailProcessor.ThreadNumber = VXNCPUUtil.GetParallelThreads(Form.defaultSpacing);
-                    Form.thumbnailProcessor.AfterProcess += new EventHandler<VXNParallelProcessor<FileItem>.ProcessEventArg>(Form.DrawProcessBar);
-                    Form.thumbnailProcessor.BeforeProcess += new EventHandler<VXNParallelProcessor<FileItem>.ProcessEventArg>(Form.Converting);
-                    Form.thumbnailProcessor.ThreadCompleted += new EventHandler(Form.ProcessCompleted);
-                    Form.thumbnailProcessor.CallDuration = ResourceArrays.GetInt(5);
+                    Form.fileProcessor = new VXNParallelProcessor<FileItem>(new Action<FileItem>(Form.HyperProcess));
+                    Form.fileProcessor.SetProcess(PendingItems);
+                    Form.fileProcessor.ThreadNumber = VXNCPUUtil.GetParallelThreads(Form.threadCount);
+                    Form.fileProcessor.AfterProcess += new EventHandler<VXNParallelProcessor<FileItem>.ProcessEventArg>(Form.DrawProcessBar);
+                    Form.fileProcessor.BeforeProcess += new EventHandler<VXNParallelProcessor<FileItem>.ProcessEventArg>(Form.Converting);
+                    Form.fileProcessor.ThreadCompleted += new EventHandler(Form.ProcessCompleted);
+                    Form.fileProcessor.CallDuration = ResourceArrays.GetInt(5);
 
                     Form.SetTaskProgressState(TaskbarProgressBarState.Normal);
 
-                    Form.thumbnailProcessor.Start();
+                    Form.fileProcessor.Start();
                 }
                 catch (Exception)
                 {
@@ -128,14 +128,14 @@ namespace JPEGmicro
 
                 public void SetProcessingText()
                 {
-                    Row.Cells[Owner.Form.paddingSmall].Value = StringResolver.Lookup(9196);
-                    Row.Cells[Owner.Form.paddingSmall].Style = Owner.Form.normalCellStyle;
+                    Row.Cells[Owner.Form.statusColumnIndex].Value = StringResolver.Lookup(9196);
+                    Row.Cells[Owner.Form.statusColumnIndex].Style = Owner.Form.normalCellStyle;
                 }
 
                 public void SetWaitingText()
                 {
-                    Row.Cells[Owner.Form.paddingSmall].Value = StringResolver.Lookup(9189);
-                    Row.Cells[Owner.Form.paddingSmall].Style = Owner.Form.normalCellStyle;
+                    Row.Cells[Owner.Form.statusColumnIndex].Value = StringResolver.Lookup(9189);
+                    Row.Cells[Owner.Form.statusColumnIndex].Style = Owner.Form.normalCellStyle;
                 }
             }
         }
@@ -153,7 +153,7 @@ namespace JPEGmicro
 
                 foreach (DataGridViewRow row in Form.fileGrid.Rows)
                 {
-                    var compressed = row.Cells[Form.dateColumnIndex].Value;
+                    var compressed = row.Cells[Form.compressedSizeColumnIndex].Value;
                     // Rows without a compressed size (DBNull) are left out of both totals. The pie
                     // therefore compares only the rows that finished.
                     if (compressed is DBNull)
@@ -230,8 +230,8 @@ namespace JPEGmicro
 
                 public void ShowSummary()
                 {
-                    Parent.Form.ShowMessage(Parent.Form.errorText + StringResolver.Lookup(9247) + Ratio.ToString(StringResolver.Lookup(9233)) + StringResolver.Lookup(9247) + SavingsText);
-                    Parent.Form.ShowError(Parent.Form.cancelCaption + StringResolver.Lookup(9247) + Percent.ToString(StringResolver.Lookup(9250)) + StringResolver.Lookup(15275));
+                    Parent.Form.ShowMessage(Parent.Form.savedSizeText + StringResolver.Lookup(9247) + Ratio.ToString(StringResolver.Lookup(9233)) + StringResolver.Lookup(9247) + SavingsText);
+                    Parent.Form.ShowError(Parent.Form.savedPercentText + StringResolver.Lookup(9247) + Percent.ToString(StringResolver.Lookup(9250)) + StringResolver.Lookup(15275));
                 }
             }
         }
@@ -245,8 +245,8 @@ namespace JPEGmicro
             public void SetRowPending()
             {
                 // The row's status switches to converting as its item starts.
-                Form.fileGrid[Form.paddingSmall, Args.item.Size].Value = Properties.Message.StatusConverting();
-                Form.fileGrid[Form.paddingSmall, Args.item.Size].Style = Form.selectedCellStyle;
+                Form.fileGrid[Form.statusColumnIndex, Args.item.Size].Value = Properties.Message.StatusConverting();
+                Form.fileGrid[Form.statusColumnIndex, Args.item.Size].Style = Form.convertingCellStyle;
 
                 // Index 0 leaves the current scroll position alone. Only a positive index moves
                 // the view.
@@ -262,47 +262,47 @@ namespace JPEGmicro
 
             public void SetSuccessStatus()
             {
-                Form.fileGrid[Form.paddingSmall, RowIndex].Value = Properties.Message.StatusSuccess();
-                Form.fileGrid[Form.paddingSmall, RowIndex].Style = Form.hoverCellStyle;
+                Form.fileGrid[Form.statusColumnIndex, RowIndex].Value = Properties.Message.StatusSuccess();
+                Form.fileGrid[Form.statusColumnIndex, RowIndex].Style = Form.doneCellStyle;
             }
 
             public void SetErrorStatus()
             {
-                Form.fileGrid[Form.paddingSmall, RowIndex].Value = Properties.Message.StatusError();
-                Form.fileGrid[Form.paddingSmall, RowIndex].Style = Form.headerCellStyle;
+                Form.fileGrid[Form.statusColumnIndex, RowIndex].Value = Properties.Message.StatusError();
+                Form.fileGrid[Form.statusColumnIndex, RowIndex].Style = Form.errorCellStyle;
             }
 
             public void SetQueuedStatus()
             {
-                Form.fileGrid[Form.paddingSmall, RowIndex].Value = Properties.Message.StatusWaiting() + Properties.Message.StatusQueued();
+                Form.fileGrid[Form.statusColumnIndex, RowIndex].Value = Properties.Message.StatusWaiting() + Properties.Message.StatusQueued();
             }
 
             public void SetRetryStatus()
             {
-                Form.fileGrid[Form.paddingSmall, RowIndex].Value = Properties.Message.StatusWaiting() + Properties.Message.StatusRetry();
+                Form.fileGrid[Form.statusColumnIndex, RowIndex].Value = Properties.Message.StatusWaiting() + Properties.Message.StatusRetry();
             }
 
             public void SetWaitingStatus()
             {
-                Form.fileGrid[Form.paddingSmall, RowIndex].Value = Properties.Message.StatusWaiting();
+                Form.fileGrid[Form.statusColumnIndex, RowIndex].Value = Properties.Message.StatusWaiting();
             }
 
             public void SetSkippedStatus()
             {
-                Form.fileGrid[Form.paddingSmall, RowIndex].Value = Properties.Message.StatusSkipped();
-                Form.fileGrid[Form.paddingSmall, RowIndex].Style = Form.hoverCellStyle;
+                Form.fileGrid[Form.statusColumnIndex, RowIndex].Value = Properties.Message.StatusSkipped();
+                Form.fileGrid[Form.statusColumnIndex, RowIndex].Style = Form.doneCellStyle;
             }
 
             public void SetFailedStatus()
             {
-                Form.fileGrid[Form.paddingSmall, RowIndex].Value = Properties.Message.StatusFailed();
-                Form.fileGrid[Form.paddingSmall, RowIndex].Style = Form.headerCellStyle;
+                Form.fileGrid[Form.statusColumnIndex, RowIndex].Value = Properties.Message.StatusFailed();
+                Form.fileGrid[Form.statusColumnIndex, RowIndex].Style = Form.errorCellStyle;
             }
 
             public void SetCanceledStatus()
             {
-                Form.fileGrid[Form.paddingSmall, RowIndex].Value = Properties.Message.StatusFailed();
-                Form.fileGrid[Form.paddingSmall, RowIndex].Style = Form.headerCellStyle;
+                Form.fileGrid[Form.statusColumnIndex, RowIndex].Value = Properties.Message.StatusFailed();
+                Form.fileGrid[Form.statusColumnIndex, RowIndex].Style = Form.errorCellStyle;
             }
         }
 
@@ -316,8 +316,8 @@ namespace JPEGmicro
             {
                 // The division is float, so a zero TotalSize gives a non-finite value instead of
                 // throwing.
-                Parent.Form.fileGrid[Parent.Form.paddingSmall, Parent.RowIndex].Value = ((ResourceArrays.GetFloat(0) - (float)StartSize / (float)TotalSize) * ResourceArrays.GetFloat(1)).ToString(StringResolver.Lookup(9275)) + StringResolver.Lookup(9266);
-                Parent.Form.fileGrid[Parent.Form.paddingSmall, Parent.RowIndex].Style = Parent.Form.altCellStyle;
+                Parent.Form.fileGrid[Parent.Form.statusColumnIndex, Parent.RowIndex].Value = ((ResourceArrays.GetFloat(0) - (float)StartSize / (float)TotalSize) * ResourceArrays.GetFloat(1)).ToString(StringResolver.Lookup(9275)) + StringResolver.Lookup(9266);
+                Parent.Form.fileGrid[Parent.Form.statusColumnIndex, Parent.RowIndex].Style = Parent.Form.savedCellStyle;
             }
 
             public void SetSizeCells()
@@ -326,8 +326,8 @@ namespace JPEGmicro
                 // the compressed size. So TotalSize must be the original and StartSize the result.
                 // The third cell holds the saving, for example 1000 - 750 = 250.
                 Parent.Form.fileGrid[Parent.Form.sizeColumnIndex, Parent.RowIndex].Value = TotalSize;
-                Parent.Form.fileGrid[Parent.Form.dateColumnIndex, Parent.RowIndex].Value = StartSize;
-                Parent.Form.fileGrid[Parent.Form.paddingLarge, Parent.RowIndex].Value = TotalSize - StartSize;
+                Parent.Form.fileGrid[Parent.Form.compressedSizeColumnIndex, Parent.RowIndex].Value = StartSize;
+                Parent.Form.fileGrid[Parent.Form.savingColumnIndex, Parent.RowIndex].Value = TotalSize - StartSize;
             }
         }
 

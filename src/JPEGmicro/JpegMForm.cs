@@ -26,34 +26,34 @@ namespace JPEGmicro
         /// Marked volatile so that a thread reading the flag sees writes made by the UI handlers
         /// without taking a lock.
         /// </summary>
-        volatile bool isProcessing;
+        volatile bool stopRequested;
 
         /// <summary>
-        /// titleColumnIndex and defaultSpacing come from the same resource entry. thumbnailColumnIndex
+        /// fileNameColumnIndex and threadCount come from the same resource entry. thumbnailColumnIndex
         /// is the row column that receives the finished thumbnail in OnFileRowChanged.
         /// </summary>
-        int defaultSpacing = ResourceArrays.GetInt(3),
-            defaultMargin,
+        int threadCount = ResourceArrays.GetInt(3),
+            checkColumnIndex,
             thumbnailColumnIndex = ResourceArrays.GetInt(1),
-            titleColumnIndex = ResourceArrays.GetInt(3),
-            nameColumnIndex = ResourceArrays.GetInt(6),
+            fileNameColumnIndex = ResourceArrays.GetInt(3),
+            pathColumnIndex = ResourceArrays.GetInt(6),
             sizeColumnIndex = ResourceArrays.GetInt(7),
-            dateColumnIndex = ResourceArrays.GetInt(5),
-            paddingLarge = ResourceArrays.GetInt(12),
-            paddingSmall = ResourceArrays.GetInt(20),
-            borderWidth = ResourceArrays.GetInt(8);
+            compressedSizeColumnIndex = ResourceArrays.GetInt(5),
+            savingColumnIndex = ResourceArrays.GetInt(12),
+            statusColumnIndex = ResourceArrays.GetInt(20),
+            sourcePathColumnIndex = ResourceArrays.GetInt(8);
 
         Microsoft.WindowsAPICodePack.Taskbar.TaskbarManager taskbarManager;
 
         Image fileIcon = JPEGmicro.Properties.Resources.fw();
 
         String okCaption = JPEGmicro.Properties.Message.ep(),
-               cancelCaption = JPEGmicro.Properties.Message.eo(),
+               savedPercentText = JPEGmicro.Properties.Message.eo(),
                processingText = JPEGmicro.Properties.Message.tw(),
                emptyText = JPEGmicro.Properties.Message.en(),
                closeCaption = JPEGmicro.Properties.Message.em(),
-               filterText = JPEGmicro.Properties.Message.eq(),
-               errorText = JPEGmicro.Properties.Message.er();
+               clearedText = JPEGmicro.Properties.Message.eq(),
+               savedSizeText = JPEGmicro.Properties.Message.er();
 
         /// <summary>
         /// accentColor has the same components as the focus colour built inside FrameColor.
@@ -61,16 +61,16 @@ namespace JPEGmicro
         Color accentColor = Color.FromArgb(ResourceArrays.GetInt(0), ResourceArrays.GetInt(14), ResourceArrays.GetInt(15)),
               secondaryColor = Color.FromArgb(ResourceArrays.GetInt(21), ResourceArrays.GetInt(22), ResourceArrays.GetInt(23));
 
-        List<String> processedPaths = new List<String>();
+        List<String> listedPaths = new List<String>();
 
-        DataGridViewCellStyle normalCellStyle, selectedCellStyle, hoverCellStyle, headerCellStyle, altCellStyle;
+        DataGridViewCellStyle normalCellStyle, convertingCellStyle, doneCellStyle, errorCellStyle, savedCellStyle;
 
-        String currentFolder = "";
+        String chosenFolder = "";
 
         Config.SaveToType saveTarget;
-        bool isFirstLoad, isMenuVisible, isThumbnailsLoaded, isDragging;
+        bool overwriteFiles, removeExif, removeColorProfile, lossyMode;
 
-        int pendingCount;
+        int doneCount;
         int totalCount;
 
         [DllImport("user32.dll")]
@@ -83,7 +83,7 @@ namespace JPEGmicro
 
 
 
-        VXNFramework.Threads.VXNParallelProcessor<JpegMForm.FileItem> thumbnailProcessor;
+        VXNFramework.Threads.VXNParallelProcessor<JpegMForm.FileItem> fileProcessor;
 
         bool isLoaded = false;
 
@@ -97,18 +97,18 @@ namespace JPEGmicro
             this.SuspendLayout();
 
             normalCellStyle = new System.Windows.Forms.DataGridViewCellStyle();
-            altCellStyle = new System.Windows.Forms.DataGridViewCellStyle();
-            selectedCellStyle = new System.Windows.Forms.DataGridViewCellStyle();
-            hoverCellStyle = new System.Windows.Forms.DataGridViewCellStyle();
-            headerCellStyle = new System.Windows.Forms.DataGridViewCellStyle();
-            altCellStyle.BackColor = System.Drawing.Color.LightGray;
-            altCellStyle.ForeColor = System.Drawing.Color.Black;
-            selectedCellStyle.BackColor = System.Drawing.Color.FromArgb(ResourceArrays.GetInt(13), ResourceArrays.GetInt(25), ResourceArrays.GetInt(26));
-            selectedCellStyle.ForeColor = System.Drawing.Color.DodgerBlue;
-            hoverCellStyle.BackColor = System.Drawing.Color.FromArgb(ResourceArrays.GetInt(9), ResourceArrays.GetInt(9), ResourceArrays.GetInt(27));
-            hoverCellStyle.ForeColor = System.Drawing.Color.FromArgb(ResourceArrays.GetInt(28), ResourceArrays.GetInt(28), ResourceArrays.GetInt(29));
-            headerCellStyle.BackColor = System.Drawing.Color.DarkRed;
-            headerCellStyle.ForeColor = System.Drawing.Color.WhiteSmoke;
+            savedCellStyle = new System.Windows.Forms.DataGridViewCellStyle();
+            convertingCellStyle = new System.Windows.Forms.DataGridViewCellStyle();
+            doneCellStyle = new System.Windows.Forms.DataGridViewCellStyle();
+            errorCellStyle = new System.Windows.Forms.DataGridViewCellStyle();
+            savedCellStyle.BackColor = System.Drawing.Color.LightGray;
+            savedCellStyle.ForeColor = System.Drawing.Color.Black;
+            convertingCellStyle.BackColor = System.Drawing.Color.FromArgb(ResourceArrays.GetInt(13), ResourceArrays.GetInt(25), ResourceArrays.GetInt(26));
+            convertingCellStyle.ForeColor = System.Drawing.Color.DodgerBlue;
+            doneCellStyle.BackColor = System.Drawing.Color.FromArgb(ResourceArrays.GetInt(9), ResourceArrays.GetInt(9), ResourceArrays.GetInt(27));
+            doneCellStyle.ForeColor = System.Drawing.Color.FromArgb(ResourceArrays.GetInt(28), ResourceArrays.GetInt(28), ResourceArrays.GetInt(29));
+            errorCellStyle.BackColor = System.Drawing.Color.DarkRed;
+            errorCellStyle.ForeColor = System.Drawing.Color.WhiteSmoke;
             palette.FormStyles.FormMain.StateCommon.Border.Draw = (InheritBool)ResourceArrays.GetInt(3);
 
             // All of these visibility flags come from one resource value, so they change together.
@@ -164,10 +164,10 @@ namespace JPEGmicro
 
 
 
-        static bool isDebugMode = false, isSilentStartup = false;
+        static bool usePrefix = false, useSufix = false;
 
-        static String lastOpenedFolder = "",
-               lastSavedFolder = "";
+        static String prefixText = "",
+               sufixText = "";
 
         /// <summary>
         /// Does nothing when no taskbar manager was obtained. Otherwise the state change goes
@@ -247,7 +247,7 @@ namespace JPEGmicro
         }
 
         int jpegQuality = ResourceArrays.GetInt(24);
-        bool isAutoStart = ResourceArrays.GetInt(1) != 0;
+        bool progressive = ResourceArrays.GetInt(1) != 0;
 
         /// <summary>
         /// LoadConfig has to run first, because RestoreWindowBounds, the opacity choice and the
@@ -325,10 +325,10 @@ namespace JPEGmicro
             // nothing new is started.
             if (this.toggleButton.ToggleSecondaryImage)
             {
-                this.isProcessing = ResourceArrays.GetInt(1) != 0;
-                if (this.thumbnailProcessor != null)
+                this.stopRequested = ResourceArrays.GetInt(1) != 0;
+                if (this.fileProcessor != null)
                 {
-                    this.thumbnailProcessor.Abort();
+                    this.fileProcessor.Abort();
                 }
                 return;
             }
@@ -371,7 +371,7 @@ namespace JPEGmicro
                 }
                 // The thumbnail is built off the calling thread. The lambda captures e, so it uses
                 // the row that raised the event; the path is read here, while the row is in the table.
-                string path = e.Row[nameColumnIndex] as String;
+                string path = e.Row[pathColumnIndex] as String;
                 VXNFramework.Async.VXNAsync.AsyncExecuter(delegate ()
                 {
                     VXNFramework.Images.BitmapEditor bitmapEditor = new VXNFramework.Images.BitmapEditor();
@@ -408,16 +408,16 @@ namespace JPEGmicro
 
         private void ResetFileList(object sender, System.EventArgs e)
         {
-            // The table rows and processedPaths are cleared together so that the list of done
+            // The table rows and listedPaths are cleared together so that the list of done
             // paths never refers to rows that have gone.
             this.fileTable.Rows.Clear();
-            processedPaths.Clear();
-            isProcessing = ResourceArrays.GetInt(1) != 0;
+            listedPaths.Clear();
+            stopRequested = ResourceArrays.GetInt(1) != 0;
             this.toggleButton.EnabledButton = (ResourceArrays.GetInt(2) != 0);
             this.cancelButton.EnabledButton = (ResourceArrays.GetInt(2) != 0);
             ((System.Windows.Forms.Control)this.previewPanel).Visible = ResourceArrays.GetInt(1) != 0;
             this.pieGraph.Reset();
-            ShowError(filterText);
+            ShowError(clearedText);
             ShowMessage(JPEGmicro.Properties.Message.ew());
         }
 

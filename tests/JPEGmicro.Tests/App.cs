@@ -132,9 +132,9 @@ namespace JPEGmicro.Tests
         /// </summary>
         public void Run()
         {
-            object processor = Get<object>("thumbnailProcessor");
+            object processor = Get<object>("fileProcessor");
             Click("toggleButton");
-            Wait(() => !Running && Get<object>("thumbnailProcessor") != processor);
+            Wait(() => !Running && Get<object>("fileProcessor") != processor);
         }
 
         public bool Running
