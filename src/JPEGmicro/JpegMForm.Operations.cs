@@ -270,7 +270,7 @@ public partial class JpegMForm : KryptonForm
         processor.Form = this;
         processor.Files = files;
 
-        previewPanel.Visible = false;
+        emptyPanel.Visible = false;
 
         if (Config.Instance.ShowThumbNail)
         {
@@ -383,9 +383,9 @@ public partial class JpegMForm : KryptonForm
             // starts.
             this.SuspendLayout();
 
-            progressPanel.Location = new Point(0, 0);
-            progressPanel.Size = mainPanel.Size;
-            progressPanel.Anchor = AnchorStyles.None;
+            previewPanel.Location = new Point(0, 0);
+            previewPanel.Size = mainPanel.Size;
+            previewPanel.Anchor = AnchorStyles.None;
 
             layout.Target = this.mainPanel.Width + 1;
 
@@ -403,9 +403,9 @@ public partial class JpegMForm : KryptonForm
             animator.Context = context;
 
             // 表示状態にする
-            progressPanel.Visible = true;
-            progressPanel.BringToFront();
-            progressPanel.Size = mainPanel.Size;
+            previewPanel.Visible = true;
+            previewPanel.BringToFront();
+            previewPanel.Size = mainPanel.Size;
 
             // スムーズアニメーションのための事前準備
             //***************
@@ -413,7 +413,7 @@ public partial class JpegMForm : KryptonForm
 
             // The panel starts off-screen to the left by the main panel's width. A width of 600
             // puts it at x = -600.
-            progressPanel.Location = new Point(-animator.Start, 0);
+            previewPanel.Location = new Point(-animator.Start, 0);
             //***************
 
             VXNAsync.AsyncExecuter(animator.RunAnchor);
@@ -443,7 +443,7 @@ public partial class JpegMForm : KryptonForm
 
     }
 
-    private void OnSelectionChanged(object? sender, EventArgs e)
+    private void previousRowButton_Click(object? sender, EventArgs e)
     {
         int selectedRow = fileGrid.SelectedRows[0].Index;
 
@@ -465,15 +465,15 @@ public partial class JpegMForm : KryptonForm
 
         // 先頭だったら前へボタンを無効化する
         {
-            previousButton2.ToggleSecondaryImage = !(fileGrid.Rows.Count > selectedRow);
-            nextButton2.ToggleSecondaryImage = fileGrid.Rows.Count <= 0 || num - 1 < 0;
+            nextRowButton.ToggleSecondaryImage = !(fileGrid.Rows.Count > selectedRow);
+            previousRowButton.ToggleSecondaryImage = fileGrid.Rows.Count <= 0 || num - 1 < 0;
         }
 
-        previousButton2.EnabledButton = !previousButton2.ToggleSecondaryImage;
-        nextButton2.EnabledButton = !nextButton2.ToggleSecondaryImage;
+        nextRowButton.EnabledButton = !nextRowButton.ToggleSecondaryImage;
+        previousRowButton.EnabledButton = !previousRowButton.ToggleSecondaryImage;
     }
 
-    private void UpdateNavigationButtons(object sender, EventArgs e)
+    private void nextRowButton_Click(object sender, EventArgs e)
     {
         int selectedRow = fileGrid.SelectedRows[0].Index;
 
@@ -495,12 +495,12 @@ public partial class JpegMForm : KryptonForm
 
         // 最後だったら次へボタンを無効化する
         {
-            previousButton2.ToggleSecondaryImage = !(fileGrid.Rows.Count > num + 1);
-            nextButton2.ToggleSecondaryImage = fileGrid.Rows.Count <= 0 || selectedRow < 0;
+            nextRowButton.ToggleSecondaryImage = !(fileGrid.Rows.Count > num + 1);
+            previousRowButton.ToggleSecondaryImage = fileGrid.Rows.Count <= 0 || selectedRow < 0;
         }
 
-        nextButton2.EnabledButton = !nextButton2.ToggleSecondaryImage;
-        previousButton2.EnabledButton = !previousButton2.ToggleSecondaryImage;
+        previousRowButton.EnabledButton = !previousRowButton.ToggleSecondaryImage;
+        nextRowButton.EnabledButton = !nextRowButton.ToggleSecondaryImage;
     }
 
     private void OnOpenFileClicked(object? sender, EventArgs e)

@@ -38,12 +38,12 @@ namespace JPEGmicro
                     Owner.Form.fileGrid.Sort(Owner.Form.fileGrid.Columns[Owner.Form.fileNameColumnIndex], ListSortDirection.Ascending);
                     Owner.Form.fileGrid.ResumeLayout();
                     Owner.Form.toggleButton.EnabledButton = true;
-                    Owner.Form.cancelButton.EnabledButton = true;
+                    Owner.Form.clearButton.EnabledButton = true;
                     if (Owner.Form.fileGrid.Rows.Count <= 0)
                     {
                         if (Owner.Form.fileGrid.Rows.Count == 0)
                         {
-                            Owner.Form.previewPanel.Visible = true;
+                            Owner.Form.emptyPanel.Visible = true;
                             Owner.Form.ShowError(Owner.Form.emptyText);
                         }
                         else
@@ -112,7 +112,7 @@ namespace JPEGmicro
 
             private void ShowPanel()
             {
-                Context.Form.progressPanel.Visible = false;
+                Context.Form.previewPanel.Visible = false;
             }
 
             internal sealed class SlideStep
@@ -123,7 +123,7 @@ namespace JPEGmicro
 
                 public void UpdateLocation()
                 {
-                    Context.Form.progressPanel.Location = new Point(-Position, 0);
+                    Context.Form.previewPanel.Location = new Point(-Position, 0);
                 }
             }
         }
@@ -162,7 +162,7 @@ namespace JPEGmicro
             private void ApplyAnchor()
             {
                 // The anchor is set only after the slide has finished.
-                Context.Form.progressPanel.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
+                Context.Form.previewPanel.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
             }
 
             internal sealed class AnchorStep
@@ -173,7 +173,7 @@ namespace JPEGmicro
 
                 public void ApplyLocation()
                 {
-                    Context.Form.progressPanel.Location = new Point(-Parent.Start + Position, 0);
+                    Context.Form.previewPanel.Location = new Point(-Parent.Start + Position, 0);
                 }
             }
         }

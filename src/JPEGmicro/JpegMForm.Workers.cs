@@ -349,7 +349,7 @@ namespace JPEGmicro
 
             public void ApplyTitle()
             {
-                Form.graphLabel.Text = Text;
+                Form.messageLabel.Text = Text;
             }
         }
 

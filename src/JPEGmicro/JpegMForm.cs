@@ -113,14 +113,14 @@ namespace JPEGmicro
 
             // All of these visibility flags come from one resource value, so they change together.
             toggleButton.Visible = (ResourceArrays.GetInt(2) != 0);
-            cancelButton.Visible = (ResourceArrays.GetInt(2) != 0);
-            fitButton.Visible = (ResourceArrays.GetInt(2) != 0);
+            clearButton.Visible = (ResourceArrays.GetInt(2) != 0);
+            openButton.Visible = (ResourceArrays.GetInt(2) != 0);
             overlayPanel.Visible = (ResourceArrays.GetInt(2) != 0);
-            graphLabel.Visible = (ResourceArrays.GetInt(2) != 0);
+            messageLabel.Visible = (ResourceArrays.GetInt(2) != 0);
             pieGraph.Size = new System.Drawing.Size(ResourceArrays.GetInt(16), ResourceArrays.GetInt(16));
             pieGraph.Location = new System.Drawing.Point(ResourceArrays.GetInt(18), ResourceArrays.GetInt(2));
             toggleButton.Location = new System.Drawing.Point(ResourceArrays.GetInt(30), ResourceArrays.GetInt(31));
-            progressPanel.Visible = (ResourceArrays.GetInt(2) != 0);
+            previewPanel.Visible = (ResourceArrays.GetInt(2) != 0);
             slideMenu.SetMainPanel(menuMainPanel);
             slideMenu.Dock = (DockStyle)ResourceArrays.GetInt(5);
             pieGraph.InitialVisibled = ResourceArrays.GetInt(2) != 0;
@@ -140,11 +140,11 @@ namespace JPEGmicro
                 // a smaller point size. This runs in the opposite direction to the item height.
                 Font newFont = new System.Drawing.Font(prevFont.Name, (float)(prevFont.Size * (ResourceArrays.GetDouble(1) / (((((int)graphics.DpiX) + ResourceArrays.GetInt(7)) / ResourceArrays.GetDouble(0))))));
                 this.statusLabelFile.Font = newFont;
-                Font font3 = this.graphLabel.StateCommon.ShortText.Font;
-                // A single Font instance is created here and given to both graphLabel and
+                Font font3 = this.messageLabel.StateCommon.ShortText.Font;
+                // A single Font instance is created here and given to both messageLabel and
                 // infoLabel.
                 Font font4 = new Font(font3.Name, (float)(font3.Size * (ResourceArrays.GetDouble(1) / (((((int)graphics.DpiX) + ResourceArrays.GetInt(7)) / ResourceArrays.GetDouble(0))))));
-                this.graphLabel.StateCommon.ShortText.Font = font4;
+                this.messageLabel.StateCommon.ShortText.Font = font4;
                 this.infoLabel.StateCommon.ShortText.Font = font4;
             }
             this.ResumeLayout();
@@ -256,7 +256,7 @@ namespace JPEGmicro
         private void ApplyLayout(object sender, System.EventArgs e)
         {
             this.toggleButton.EnabledButton = (ResourceArrays.GetInt(2) != 0);
-            this.cancelButton.EnabledButton = (ResourceArrays.GetInt(2) != 0);
+            this.clearButton.EnabledButton = (ResourceArrays.GetInt(2) != 0);
             LoadConfig();
             menuPanel = new MenuPanel();
             RestoreWindowBounds(new System.Drawing.Rectangle(Config.Instance.WindowsPositionX, Config.Instance.WindowsPositionY, Config.Instance.WindowsSizeWidth, Config.Instance.WindowsSizeHeight));
@@ -315,7 +315,7 @@ namespace JPEGmicro
         /// <summary>
         /// With an empty grid, the button does nothing.
         /// </summary>
-        private void HandleMenuToggle(object sender, System.EventArgs e)
+        private void toggleButton_Click(object sender, System.EventArgs e)
         {
             if (((System.Windows.Forms.DataGridView)this.fileGrid).Rows.Count == 0)
             {
@@ -346,8 +346,8 @@ namespace JPEGmicro
 
 
         /// <summary>
-        /// Only the FileDrop format is read, and other dropped data is ignored. OnFileDropOnGrid
-        /// does the same for drops onto the grid.
+        /// Only the FileDrop format is read, and other dropped data is ignored. OnFileDropOnEmptyPanel
+        /// does the same for drops onto the empty-list panel and its label.
         /// </summary>
         private void OnFileDragDrop(object sender, System.Windows.Forms.DragEventArgs e)
         {
@@ -414,8 +414,8 @@ namespace JPEGmicro
             listedPaths.Clear();
             stopRequested = ResourceArrays.GetInt(1) != 0;
             this.toggleButton.EnabledButton = (ResourceArrays.GetInt(2) != 0);
-            this.cancelButton.EnabledButton = (ResourceArrays.GetInt(2) != 0);
-            ((System.Windows.Forms.Control)this.previewPanel).Visible = ResourceArrays.GetInt(1) != 0;
+            this.clearButton.EnabledButton = (ResourceArrays.GetInt(2) != 0);
+            ((System.Windows.Forms.Control)this.emptyPanel).Visible = ResourceArrays.GetInt(1) != 0;
             this.pieGraph.Reset();
             ShowError(clearedText);
             ShowMessage(JPEGmicro.Properties.Message.ew());
@@ -433,7 +433,7 @@ namespace JPEGmicro
             }
         }
 
-        private void OnFileDropOnGrid(object sender, System.Windows.Forms.DragEventArgs e)
+        private void OnFileDropOnEmptyPanel(object sender, System.Windows.Forms.DragEventArgs e)
         {
             if (e.Data.GetDataPresent(DataFormats.FileDrop))
             {
@@ -441,7 +441,7 @@ namespace JPEGmicro
             }
         }
 
-        private void OnDragOverEffect(object sender, System.Windows.Forms.DragEventArgs e)
+        private void OnDragEnterEmptyPanel(object sender, System.Windows.Forms.DragEventArgs e)
         {
             e.Effect = (DragDropEffects)ResourceArrays.GetInt(37);
         }
@@ -453,18 +453,18 @@ namespace JPEGmicro
         private void JpegMForm_Shown(object sender, System.EventArgs e)
         {
             toggleButton.Visible = true;
-            cancelButton.Visible = true;
-            fitButton.Visible = true;
+            clearButton.Visible = true;
+            openButton.Visible = true;
             overlayPanel.Visible = true;
-            graphLabel.Visible = true;
+            messageLabel.Visible = true;
         }
 
         private void JpegMForm_Resize(object sender, System.EventArgs e)
         {
             // An open preview keeps covering the list, as ApplyLayout sized it.
-            if (progressPanel.Visible)
+            if (previewPanel.Visible)
             {
-                progressPanel.Size = mainPanel.Size;
+                previewPanel.Size = mainPanel.Size;
             }
         }
 
@@ -489,27 +489,27 @@ namespace JPEGmicro
             ApplyLayout(1, null);
         }
 
-        private void previousButton_Click(object sender, System.EventArgs e)
+        private void closePreviewButton_Click(object sender, System.EventArgs e)
         {
             // Closes the preview.
             ApplyLayout(0, null);
         }
 
-        private void nextButton_Click(object sender, System.EventArgs e)
+        private void previewMenuButton_Click(object sender, System.EventArgs e)
         {
             // It bears the menu button's art: the preview closes and the settings menu opens.
             ApplyLayout(0, () => VXNFramework.Async.VXNAsync.Invoker(this, () => menuButton_Click(sender, e)));
         }
 
-        private void previewPanel2_Click(object sender, System.EventArgs e)
+        private void previewBar_Click(object sender, System.EventArgs e)
         {
         }
 
-        private void gridPanel_Click(object sender, System.EventArgs e)
+        private void topBar_Click(object sender, System.EventArgs e)
         {
         }
 
-        private void gridPanel_MouseHover(object sender, System.EventArgs e)
+        private void topBar_MouseHover(object sender, System.EventArgs e)
         {
         }
 
@@ -532,53 +532,53 @@ namespace JPEGmicro
         ComponentFactory.Krypton.Toolkit.KryptonPanel mainPanel;
         System.Data.DataTable fileTable;
         System.Data.DataColumn fileNameColumn;
-        System.Data.DataColumn filePathColumn;
-        System.Data.DataColumn fileSizeColumn;
+        System.Data.DataColumn sizeColumn;
+        System.Data.DataColumn compressedSizeColumn;
         System.Data.DataSet fileDataSet;
         ComponentFactory.Krypton.Toolkit.KryptonDataGridView fileGrid;
-        ComponentFactory.Krypton.Toolkit.KryptonPanel gridPanel;
+        ComponentFactory.Krypton.Toolkit.KryptonPanel topBar;
         ComponentFactory.Krypton.Toolkit.KryptonLabel emptyLabel;
-        ComponentFactory.Krypton.Toolkit.KryptonPanel previewPanel;
+        ComponentFactory.Krypton.Toolkit.KryptonPanel emptyPanel;
         ComponentFactory.Krypton.Toolkit.KryptonPanel menuMainPanel;
         VXNFramework.Controls.FormBasis.Panel.VXNSlideMenuPanel slideMenu;
         VXNFramework.Controls.FormBasis.Button.VXNImageButton menuButton;
-        System.Data.DataColumn thumbnailColumn;
         System.Data.DataColumn pathColumn;
+        System.Data.DataColumn savingColumn;
         System.Data.DataColumn statusColumn;
-        System.Data.DataColumn dateColumn;
+        System.Data.DataColumn sourcePathColumn;
         VXNFramework.Controls.FormBasis.Graph.VXBPieGraph pieGraph;
         VXNFramework.Controls.FormBasis.Button.VXNImageButton toggleButton;
-        VXNFramework.Controls.FormBasis.Button.VXNImageButton cancelButton;
+        VXNFramework.Controls.FormBasis.Button.VXNImageButton clearButton;
         System.Windows.Forms.Panel overlayPanel;
-        ComponentFactory.Krypton.Toolkit.KryptonLabel graphLabel;
+        ComponentFactory.Krypton.Toolkit.KryptonLabel messageLabel;
         System.Windows.Forms.ToolTip toolTip;
-        ComponentFactory.Krypton.Toolkit.KryptonPanel progressPanel;
+        ComponentFactory.Krypton.Toolkit.KryptonPanel previewPanel;
         VXNFramework.Controls.FormBasis.Viewer.ImageViewer.VXNImageViewer imageViewer;
-        ComponentFactory.Krypton.Toolkit.KryptonPanel previewPanel2;
-        VXNFramework.Controls.FormBasis.Button.VXNImageButton previousButton;
-        VXNFramework.Controls.FormBasis.Button.VXNImageButton nextButton;
+        ComponentFactory.Krypton.Toolkit.KryptonPanel previewBar;
+        VXNFramework.Controls.FormBasis.Button.VXNImageButton closePreviewButton;
+        VXNFramework.Controls.FormBasis.Button.VXNImageButton previewMenuButton;
         System.Windows.Forms.Panel infoPanel;
         ComponentFactory.Krypton.Toolkit.KryptonLabel infoLabel;
-        System.Data.DataColumn sourceColumn;
+        System.Data.DataColumn pictureColumn;
         System.Windows.Forms.DataGridViewImageColumn imageColumn;
         System.Windows.Forms.DataGridViewImageColumn previewColumn;
         System.Windows.Forms.DataGridViewImageColumn iconColumn;
-        System.Data.DataColumn keyColumn;
+        System.Data.DataColumn checkedColumn;
         System.Windows.Forms.DataGridViewImageColumn thumbnailImageColumn;
         System.Windows.Forms.DataGridViewImageColumn zoomImageColumn;
-        VXNFramework.Controls.FormBasis.Button.VXNImageButton previousButton2;
-        VXNFramework.Controls.FormBasis.Button.VXNImageButton nextButton2;
-        VXNFramework.Controls.FormBasis.Button.VXNImageButton fitButton;
+        VXNFramework.Controls.FormBasis.Button.VXNImageButton nextRowButton;
+        VXNFramework.Controls.FormBasis.Button.VXNImageButton previousRowButton;
+        VXNFramework.Controls.FormBasis.Button.VXNImageButton openButton;
         System.Windows.Forms.OpenFileDialog openFileDialog;
         System.Windows.Forms.DataGridViewImageColumn selectImageColumn;
         System.Windows.Forms.DataGridViewCheckBoxColumn selectColumn;
-        System.Windows.Forms.DataGridViewImageColumn optionImageColumn;
+        System.Windows.Forms.DataGridViewImageColumn pictureImageColumn;
         System.Windows.Forms.DataGridViewTextBoxColumn nameTextColumn;
-        System.Windows.Forms.DataGridViewTextBoxColumn sizeTextColumn;
-        System.Windows.Forms.DataGridViewTextBoxColumn dimensionTextColumn;
-        System.Windows.Forms.DataGridViewTextBoxColumn qualityTextColumn;
-        System.Windows.Forms.DataGridViewTextBoxColumn formatTextColumn;
         System.Windows.Forms.DataGridViewTextBoxColumn pathTextColumn;
-        System.Windows.Forms.DataGridViewTextBoxColumn resultTextColumn;
+        System.Windows.Forms.DataGridViewTextBoxColumn sizeTextColumn;
+        System.Windows.Forms.DataGridViewTextBoxColumn compressedSizeTextColumn;
+        System.Windows.Forms.DataGridViewTextBoxColumn savingTextColumn;
+        System.Windows.Forms.DataGridViewTextBoxColumn statusTextColumn;
+        System.Windows.Forms.DataGridViewTextBoxColumn sourcePathTextColumn;
     }
 }

@@ -57,7 +57,7 @@ namespace JPEGmicro.Tests
             thread.Start();
             Wait(() => Application.OpenForms.OfType<JpegMForm>().Any(f => f.IsHandleCreated), false);
             Form = Application.OpenForms.OfType<JpegMForm>().First();
-            Wait(() => Get<Control>("graphLabel").Visible);
+            Wait(() => Get<Control>("messageLabel").Visible);
         }
 
         public T Get<T>(string field)

@@ -25,8 +25,8 @@ namespace JPEGmicro.Tests
 
                 Assert.Equal(new object[] { "a.JPEG", "b.jpg" }, new[] { app.Cell(0, 2), app.Cell(1, 2) });
                 Assert.Equal(new object[] { true, a, new FileInfo(a).Length, DBNull.Value, "WAITING", a }, new[] { 0, 3, 4, 5, 7, 8 }.Select(c => app.Cell(0, c)));
-                Assert.Equal("29284", app.Text("graphLabel"));
-                Assert.False(app.On(() => app.Get<Control>("previewPanel").Visible));
+                Assert.Equal("29284", app.Text("messageLabel"));
+                Assert.False(app.On(() => app.Get<Control>("emptyPanel").Visible));
             }
         }
 
@@ -36,7 +36,7 @@ namespace JPEGmicro.Tests
             using (App app = new App())
             {
                 app.Photo("a.jpg");
-                Control panel = app.Get<Control>("previewPanel");
+                Control panel = app.Get<Control>("emptyPanel");
                 DataObject data = new DataObject(DataFormats.FileDrop, new[] { app.Folder });
                 DragEventArgs enter = new DragEventArgs(data, 0, 0, 0, DragDropEffects.All, DragDropEffects.None);
 
@@ -45,7 +45,7 @@ namespace JPEGmicro.Tests
 
                 Assert.Equal(DragDropEffects.Copy, enter.Effect);
                 app.Wait(() => app.Grid.Rows.Count == 1);
-                Assert.Equal("19294", app.Text("graphLabel"));
+                Assert.Equal("19294", app.Text("messageLabel"));
             }
         }
 
@@ -57,10 +57,10 @@ namespace JPEGmicro.Tests
                 string photo = app.Photo("a.jpg");
                 app.Load(1, photo);
 
-                app.Click("cancelButton");
+                app.Click("clearButton");
 
                 Assert.Equal(0, app.On(() => app.Grid.Rows.Count));
-                Assert.True(app.On(() => app.Get<Control>("previewPanel").Visible));
+                Assert.True(app.On(() => app.Get<Control>("emptyPanel").Visible));
                 // The same photo can be added again.
                 app.Load(1, photo);
             }

@@ -28,7 +28,7 @@ namespace JPEGmicro.Tests
                 Assert.Equal(new object[] { size, after, size - after, "92759266" }, new[] { 4, 5, 6, 7 }.Select(c => app.Cell(1, c)));
                 Assert.Equal(new object[] { DBNull.Value, "9189" }, new[] { 5, 7 }.Select(c => app.Cell(0, c)));
                 dynamic pie = app.Get<object>("pieGraph");
-                app.Wait(() => pie.Maximum == size && pie.CurrentValue == after && app.Text("graphLabel").StartsWith("eo9247"));
+                app.Wait(() => pie.Maximum == size && pie.CurrentValue == after && app.Text("messageLabel").StartsWith("eo9247"));
                 // The saving is a few kilobytes: its number format and unit are hidden texts.
                 Assert.Equal("er9247923392479226" + "9208", app.Message);
                 Assert.Equal(TaskbarProgressBarState.NoProgress, TaskbarManager.Instance.State);
@@ -97,7 +97,7 @@ namespace JPEGmicro.Tests
                 });
 
                 totals();
-                app.Wait(() => app.Text("graphLabel") == "9230");
+                app.Wait(() => app.Text("messageLabel") == "9230");
 
                 app.On(() =>
                 {

@@ -15,7 +15,7 @@ namespace JPEGmicro.Tests
             using (App app = new App(settings))
             {
                 Assert.Equal(42, Config.Instance.Quality);
-                foreach (string name in new[] { "toggleButton", "cancelButton", "fitButton", "menuButton", "pieGraph", "graphLabel", "statusStrip", "fileGrid", "previewPanel" })
+                foreach (string name in new[] { "toggleButton", "clearButton", "openButton", "menuButton", "pieGraph", "messageLabel", "statusStrip", "fileGrid", "emptyPanel" })
                 {
                     Assert.True(app.On(() => app.Get<Control>(name).Visible), name);
                 }
@@ -47,7 +47,7 @@ namespace JPEGmicro.Tests
         {
             using (App app = new App())
             {
-                foreach (string bar in new[] { "gridPanel", "graphLabel", "previewPanel2" })
+                foreach (string bar in new[] { "topBar", "messageLabel", "previewBar" })
                 {
                     app.Raise(app.Get<Control>(bar), "OnMouseMove", new MouseEventArgs(MouseButtons.Left, 0, 5, 5, 0));
                 }

@@ -13,7 +13,7 @@ namespace JPEGmicro.Tests
             using (App app = new App())
             {
                 app.Load(4, app.Photo("a.jpg"), app.Photo("b.jpg", 200), app.Photo("c.jpg"), app.Photo("d.jpg"));
-                Control preview = app.Get<Control>("progressPanel");
+                Control preview = app.Get<Control>("previewPanel");
                 PictureBox viewer = app.Get<PictureBox>("imageViewer");
                 // The click that comes before a double-click makes the row the current one.
                 app.On(() => app.Grid.CurrentCell = app.Grid[2, 1]);
@@ -24,8 +24,8 @@ namespace JPEGmicro.Tests
                 Assert.Equal(new Size(200, 150), app.On(() => shown.Size));
                 Assert.Equal("9177", app.Message);
 
-                // previousButton2 steps forward, nextButton2 back.
-                foreach (string step in new[] { "previousButton2:c", "previousButton2:d", "nextButton2:c", "nextButton2:b", "nextButton2:a" })
+                // nextRowButton steps forward, previousRowButton back.
+                foreach (string step in new[] { "nextRowButton:c", "nextRowButton:d", "previousRowButton:c", "previousRowButton:b", "previousRowButton:a" })
                 {
                     app.Click(step.Split(':')[0]);
                     app.Wait(() => app.Text("infoLabel") == step.Split(':')[1] + ".jpg");
@@ -33,7 +33,7 @@ namespace JPEGmicro.Tests
                 // The photo shown first was let go (disposed) once another took its place.
                 Assert.Throws<System.ArgumentException>(() => shown.Size);
 
-                app.Click("previousButton");
+                app.Click("closePreviewButton");
                 app.Wait(() => !preview.Visible);
                 Assert.Equal(0, app.On(() => app.Grid.SelectedRows[0].Index));
                 Assert.Equal(1, app.On(() => app.Grid.SelectedRows.Count));
@@ -41,7 +41,7 @@ namespace JPEGmicro.Tests
                 dynamic menu = app.Get<object>("slideMenu");
                 app.Raise(app.Grid, "OnCellDoubleClick", new DataGridViewCellEventArgs(2, 1));
                 app.Wait(() => preview.Visible && preview.Left == 0);
-                app.Click("nextButton");
+                app.Click("previewMenuButton");
                 app.Wait(() => !preview.Visible && menu.IsMenuShown);
             }
         }
