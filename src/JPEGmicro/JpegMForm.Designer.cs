@@ -722,7 +722,7 @@ namespace JPEGmicro
             this.StateCommon.OverlayHeaders = (ComponentFactory.Krypton.Toolkit.InheritBool)ResourceArrays.GetInt(3);
             this.toolTip.SetToolTip(this, resources.GetString(StringResolver.Lookup(14632)));
             this.FormClosed += OnFormClosed;
-            this.Load += ApplyLayout;
+            this.Load += JpegMForm_Load;
             this.Shown += JpegMForm_Shown;
             this.Resize += JpegMForm_Resize;
             this.statusStrip.ResumeLayout(ResourceArrays.GetInt(2) != 0);

@@ -20,10 +20,10 @@ public partial class JpegMForm : KryptonForm
     private void OptimizeFile(FileItem item)
     {
         ProcessCallbacks callbacks = new ProcessCallbacks();
-        callbacks.RowIndex = item.Size;
+        callbacks.RowIndex = item.RowIndex;
         callbacks.Form = this;
 
-        string jobSourcePath = item.Name;
+        string jobSourcePath = item.SourcePath;
 
         // 処理が必要なファイルか事前に判定する
         if (stopRequested)
@@ -53,10 +53,10 @@ public partial class JpegMForm : KryptonForm
             state.Parent = callbacks;
 
             // ファイルサイズ取得
-            state.TotalSize = new FileInfo(jobSourcePath).Length;
+            state.OriginalSize = new FileInfo(jobSourcePath).Length;
 
             // 処理後のファイルサイズ
-            state.StartSize = 0;
+            state.AfterSize = 0;
 
             // テンポラリにコピー
             File.Copy(jobSourcePath, sourceTempPath, true);
@@ -77,7 +77,7 @@ public partial class JpegMForm : KryptonForm
 
                 // Anelopeで画像補正
                 antelopeResult = VXNAntelopeService.ConvertJPEG(sourceTempPath, jpegQuality, progressive,
-                    false, true, state.TotalSize);
+                    false, true, state.OriginalSize);
 
                 // OptimizeJPEG runs on the converted file only after a Success or OriginalFallback
                 // from ConvertJPEG. Any other status skips it and reaches the switch unchanged.
@@ -86,7 +86,7 @@ public partial class JpegMForm : KryptonForm
                     this.Invoker(callbacks.SetRetryStatus);
 
                     antelopeResult = VXNAntelopeService.OptimizeJPEG(sourceTempPath, progressive,
-                        false, true, state.TotalSize);
+                        false, true, state.OriginalSize);
                 }
             }
             else
@@ -95,7 +95,7 @@ public partial class JpegMForm : KryptonForm
 
                 // Anelopeで最適化
                 antelopeResult = VXNAntelopeService.OptimizeJPEG(sourceTempPath, progressive,
-                    false, true, state.TotalSize);
+                    false, true, state.OriginalSize);
 
             }
 
@@ -104,32 +104,32 @@ public partial class JpegMForm : KryptonForm
             {
                 // 成功したら、Optimize後のデータを利用
                 case ProcessStatus.Success:
-                    // This is the only branch where StartSize differs from TotalSize. Both other
+                    // This is the only branch where AfterSize differs from OriginalSize. Both other
                     // branches set them equal, so their shown saving is zero.
-                    state.StartSize = antelopeResult.AfterFileSize;
+                    state.AfterSize = antelopeResult.AfterFileSize;
 
                     // ファイルサイズ表示を更新
                     this.Invoker(state.SetPercentText);
 
-                    // The processed working copy replaces the file at item.Path. The default
+                    // The processed working copy replaces the file at item.TargetPath. The default
                     // branch copies nothing, so that file is left untouched.
-                    File.Copy(sourceTempPath, item.Path, true);
+                    File.Copy(sourceTempPath, item.TargetPath, true);
 
                     break;
 
                 // 失敗した場合Resizeする前のファイルを利用
                 case ProcessStatus.OriginalFallback:
-                    state.StartSize = state.TotalSize;
+                    state.AfterSize = state.OriginalSize;
 
                     this.Invoker(callbacks.SetSkippedStatus);
 
-                    File.Copy(destTempPath, item.Path, true);
+                    File.Copy(destTempPath, item.TargetPath, true);
 
                     break;
 
                 // Any status other than Success or OriginalFallback lands here.
                 default:
-                    state.StartSize = state.TotalSize;
+                    state.AfterSize = state.OriginalSize;
 
                     this.Invoker(callbacks.SetFailedStatus);
                     break;
@@ -189,19 +189,19 @@ public partial class JpegMForm : KryptonForm
     /// the photo. An existing file other than the photo itself is replaced only when overwriting is
     /// on; otherwise the row is marked skipped.
     /// </summary>
-    private void HyperProcess(FileItem item)
+    private void ProcessFile(FileItem item)
     {
         string folder = saveTarget == Config.SaveToType.Desktop ? Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory)
             : saveTarget == Config.SaveToType.Choose ? chosenFolder
-            : Path.GetDirectoryName(item.Name);
-        string fileName = (usePrefix ? prefixText : "") + Path.GetFileNameWithoutExtension(item.Name)
-            + (useSufix ? sufixText : "") + Path.GetExtension(item.Name);
-        item.Path = Path.Combine(folder, fileName);
+            : Path.GetDirectoryName(item.SourcePath);
+        string fileName = (usePrefix ? prefixText : "") + Path.GetFileNameWithoutExtension(item.SourcePath)
+            + (useSufix ? sufixText : "") + Path.GetExtension(item.SourcePath);
+        item.TargetPath = Path.Combine(folder, fileName);
 
-        if (!overwriteFiles && item.Path != item.Name && File.Exists(item.Path))
+        if (!overwriteFiles && item.TargetPath != item.SourcePath && File.Exists(item.TargetPath))
         {
             ProcessCallbacks callbacks = new ProcessCallbacks();
-            callbacks.RowIndex = item.Size;
+            callbacks.RowIndex = item.RowIndex;
             callbacks.Form = this;
             this.Invoker(callbacks.SetSkippedStatus);
             return;
@@ -210,14 +210,14 @@ public partial class JpegMForm : KryptonForm
         OptimizeFile(item);
     }
 
-    private void Converting(object sender, VXNParallelProcessor<FileItem>.ProcessEventArg e)
+    private void ShowConverting(object sender, VXNParallelProcessor<FileItem>.ProcessEventArg e)
     {
-        RowCompletionHandler handler = new RowCompletionHandler();
+        RowStartHandler handler = new RowStartHandler();
         handler.Form = this;
         handler.Args = e;
-        handler.ScrollRowIndex = e.item.Size;
+        handler.ScrollRowIndex = e.item.RowIndex;
 
-        this.Invoker(handler.SetRowPending);
+        this.Invoker(handler.SetConvertingStatus);
     }
 
     private void DrawProcessBar(object sender, VXNParallelProcessor<FileItem>.ProcessEventArg e)
@@ -246,6 +246,15 @@ public partial class JpegMForm : KryptonForm
         this.Invoker(updater.UpdateTotals);
     }
 
+    private void ShowStatus(string text)
+    {
+        StatusContext context = new StatusContext();
+        context.Form = this;
+        context.Text = text;
+
+        this.Invoker(context.ApplyText);
+    }
+
     private void ShowMessage(string text)
     {
         MessageContext context = new MessageContext();
@@ -253,15 +262,6 @@ public partial class JpegMForm : KryptonForm
         context.Text = text;
 
         this.Invoker(context.ApplyText);
-    }
-
-    private void ShowError(string text)
-    {
-        ErrorContext context = new ErrorContext();
-        context.Form = this;
-        context.Text = text;
-
-        this.Invoker(context.ApplyTitle);
     }
 
     private void LoadFiles(string[] files)
@@ -368,7 +368,7 @@ public partial class JpegMForm : KryptonForm
         VXNConfigManagerLegacy.SaveBIN(Config.Instance);
     }
 
-    private void ApplyLayout(int selectIndex, System.Action finishAction)
+    private void SlidePreview(int selectIndex, System.Action finishAction)
     {
         FormContext context = new FormContext();
         context.Callback = finishAction;
@@ -376,7 +376,7 @@ public partial class JpegMForm : KryptonForm
 
         if (selectIndex == 0)
         {
-            PanelLayoutState layout = new PanelLayoutState();
+            SlideOutAnimator layout = new SlideOutAnimator();
             layout.Context = context;
 
             // Layout is suspended so the move and resize take effect together before the slide
@@ -399,7 +399,7 @@ public partial class JpegMForm : KryptonForm
         //=========================================
         else
         {
-            AnchorAnimator animator = new AnchorAnimator();
+            SlideInAnimator animator = new SlideInAnimator();
             animator.Context = context;
 
             // 表示状態にする
@@ -416,7 +416,7 @@ public partial class JpegMForm : KryptonForm
             previewPanel.Location = new Point(-animator.Start, 0);
             //***************
 
-            VXNAsync.AsyncExecuter(animator.RunAnchor);
+            VXNAsync.AsyncExecuter(animator.RunSlide);
         }
     }
 

@@ -44,20 +44,20 @@ namespace JPEGmicro
                         if (Owner.Form.fileGrid.Rows.Count == 0)
                         {
                             Owner.Form.emptyPanel.Visible = true;
-                            Owner.Form.ShowError(Owner.Form.emptyText);
+                            Owner.Form.ShowMessage(Owner.Form.emptyText);
                         }
                         else
                         {
-                            Owner.Form.ShowError(Owner.Form.closeCaption);
+                            Owner.Form.ShowMessage(Owner.Form.closeCaption);
                         }
                     }
                     else if (Owner.Form.fileGrid.Rows.Count == 1)
                     {
-                        Owner.Form.ShowError(Owner.Form.fileGrid.RowCount + StringResolver.Lookup(9294));
+                        Owner.Form.ShowMessage(Owner.Form.fileGrid.RowCount + StringResolver.Lookup(9294));
                     }
                     else
                     {
-                        Owner.Form.ShowError(Owner.Form.fileGrid.RowCount + StringResolver.Lookup(9284));
+                        Owner.Form.ShowMessage(Owner.Form.fileGrid.RowCount + StringResolver.Lookup(9284));
                     }
                     // The loading animation is stopped only after the grid and message are
                     // updated.
@@ -72,13 +72,13 @@ namespace JPEGmicro
             public Action Callback;
         }
 
-        private sealed class PanelLayoutState
+        private sealed class SlideOutAnimator
         {
             public FormContext Context;
             public int Target;
 
             /// <summary>
-            /// Slides the progress panel left from x = 0; the loop sleeps between frames and hands
+            /// Slides the preview panel left from x = 0; the loop sleeps between frames and hands
             /// each location change to the form through VXNAsync.Invoker.
             /// </summary>
             public void RunSlide()
@@ -102,7 +102,7 @@ namespace JPEGmicro
                     // x = 0 toward x = -300.
                     step.Position = VXNEasingController.EasingOutController(step.Position, Target, 7);
                 }
-                VXNAsync.Invoker(Context.Form, new Action(ShowPanel));
+                VXNAsync.Invoker(Context.Form, new Action(HidePanel));
                 if (Context.Callback != null)
                 {
                     // The callback runs on the thread running this loop.
@@ -110,14 +110,14 @@ namespace JPEGmicro
                 }
             }
 
-            private void ShowPanel()
+            private void HidePanel()
             {
                 Context.Form.previewPanel.Visible = false;
             }
 
             internal sealed class SlideStep
             {
-                public PanelLayoutState Parent;
+                public SlideOutAnimator Parent;
                 public FormContext Context;
                 public int Position;
 
@@ -128,12 +128,12 @@ namespace JPEGmicro
             }
         }
 
-        private sealed class AnchorAnimator
+        private sealed class SlideInAnimator
         {
             public FormContext Context;
             public int Start;
 
-            public void RunAnchor()
+            public void RunSlide()
             {
                 // With Start 300, the panel moves from x = -300 until Position reaches 301.
                 int end = Start + 1;
@@ -167,7 +167,7 @@ namespace JPEGmicro
 
             internal sealed class AnchorStep
             {
-                public AnchorAnimator Parent;
+                public SlideInAnimator Parent;
                 public FormContext Context;
                 public int Position;
 
@@ -204,10 +204,10 @@ namespace JPEGmicro
 
         private struct FileItem
         {
-            public string    Name;
-            public int       Size;
+            public string    SourcePath;
+            public int       RowIndex;
             public bool      IsSelected;
-            public string    Path;
+            public string    TargetPath;
         };
     }
 }

@@ -24,7 +24,7 @@ namespace JPEGmicro
                 {
                     Form.totalCount = Form.fileGrid.Rows.Count;
                     Form.doneCount = 0;
-                    Form.ShowMessage(Properties.Message.StatusWaiting());
+                    Form.ShowStatus(Properties.Message.StatusWaiting());
 
                     // The pie maximum counts every row, checked or not, and the taskbar starts
                     // from zero against the same maximum.
@@ -70,10 +70,9 @@ namespace JPEGmicro
                             if ((bool)writer.Row.Cells[Form.checkColumnIndex].Value)
                             {
                                 var path = (string)writer.Row.Cells[Form.sourcePathColumnIndex].Value;
-                                // FileItem.Size carries the grid row index, not a byte count.
-                                // RowCompletionHandler uses Args.item.Size as the row to update,
-                                // so it must stay the index.
-                                PendingItems.Enqueue(new FileItem { Name = path, Size = writer.Row.Index });
+                                // RowStartHandler and the status callbacks update the grid row at
+                                // FileItem.RowIndex.
+                                PendingItems.Enqueue(new FileItem { SourcePath = path, RowIndex = writer.Row.Index });
                                 VXNAsync.Invoker(Form, new Action(writer.SetProcessingText));
                             }
                             else
@@ -94,11 +93,11 @@ namespace JPEGmicro
 
                     // All handlers are attached before Start, so the first items already raise
                     // BeforeProcess and AfterProcess.
-                    Form.fileProcessor = new VXNParallelProcessor<FileItem>(new Action<FileItem>(Form.HyperProcess));
+                    Form.fileProcessor = new VXNParallelProcessor<FileItem>(new Action<FileItem>(Form.ProcessFile));
                     Form.fileProcessor.SetProcess(PendingItems);
                     Form.fileProcessor.ThreadNumber = VXNCPUUtil.GetParallelThreads(Form.threadCount);
                     Form.fileProcessor.AfterProcess += new EventHandler<VXNParallelProcessor<FileItem>.ProcessEventArg>(Form.DrawProcessBar);
-                    Form.fileProcessor.BeforeProcess += new EventHandler<VXNParallelProcessor<FileItem>.ProcessEventArg>(Form.Converting);
+                    Form.fileProcessor.BeforeProcess += new EventHandler<VXNParallelProcessor<FileItem>.ProcessEventArg>(Form.ShowConverting);
                     Form.fileProcessor.ThreadCompleted += new EventHandler(Form.ProcessCompleted);
                     Form.fileProcessor.CallDuration = ResourceArrays.GetInt(5);
 
@@ -167,36 +166,36 @@ namespace JPEGmicro
                 // percentage below from dividing by zero.
                 if (OriginalTotal == 0)
                 {
-                    Form.pieGraph.Fadeout(ResourceArrays.GetInt(13), new Action(ResetPieGraph));
+                    Form.pieGraph.Fadeout(ResourceArrays.GetInt(13), new Action(ShowNothingDone));
                     return;
                 }
 
-                // Ratio is a double, so the division is floating point. For example, original 1000
-                // and compressed 750 give Ratio 250 and Percent 0.25 times GetDouble(0). A
+                // Saving is a double, so the division is floating point. For example, original 1000
+                // and compressed 750 give Saving 250 and Percent 0.25 times GetDouble(0). A
                 // negative saving fails both threshold tests and is shown unscaled.
-                animator.Ratio = OriginalTotal - CompressedTotal;
-                animator.Percent = animator.Ratio / OriginalTotal * ResourceArrays.GetDouble(0);
-                animator.SavingsText = StringResolver.Lookup(9208);
+                animator.Saving = OriginalTotal - CompressedTotal;
+                animator.Percent = animator.Saving / OriginalTotal * ResourceArrays.GetDouble(0);
+                animator.UnitText = StringResolver.Lookup(9208);
 
                 // Above the first threshold the saving is divided once by GetDouble(4), and above
                 // the second it is divided twice. The matching unit text is prefixed each time, so
                 // the number and its label stay in step.
-                if (animator.Ratio > ResourceArrays.GetDouble(2) && animator.Ratio <= ResourceArrays.GetDouble(3))
+                if (animator.Saving > ResourceArrays.GetDouble(2) && animator.Saving <= ResourceArrays.GetDouble(3))
                 {
-                    animator.Ratio = animator.Ratio / ResourceArrays.GetDouble(4);
-                    animator.SavingsText = StringResolver.Lookup(9226) + animator.SavingsText;
+                    animator.Saving = animator.Saving / ResourceArrays.GetDouble(4);
+                    animator.UnitText = StringResolver.Lookup(9226) + animator.UnitText;
                 }
-                else if (animator.Ratio > ResourceArrays.GetDouble(3))
+                else if (animator.Saving > ResourceArrays.GetDouble(3))
                 {
-                    animator.Ratio = animator.Ratio / ResourceArrays.GetDouble(4) / ResourceArrays.GetDouble(4);
-                    animator.SavingsText = StringResolver.Lookup(9228) + animator.SavingsText;
+                    animator.Saving = animator.Saving / ResourceArrays.GetDouble(4) / ResourceArrays.GetDouble(4);
+                    animator.UnitText = StringResolver.Lookup(9228) + animator.UnitText;
                 }
 
                 // The summary pie is drawn only after the fade-out finishes, through the callback.
-                Form.pieGraph.Fadeout(ResourceArrays.GetInt(13), new Action(animator.AnimatePieStep));
+                Form.pieGraph.Fadeout(ResourceArrays.GetInt(13), new Action(animator.ShowTotals));
             }
 
-            private void ResetPieGraph()
+            private void ShowNothingDone()
             {
                 Form.pieGraph.Maximum = ResourceArrays.GetInt(33);
                 Form.pieGraph.PieForeColor = Color.Red;
@@ -204,18 +203,18 @@ namespace JPEGmicro
                 // With Maximum and value both set to GetInt(33), the pie animates to full in red
                 // next to the error text.
                 Form.pieGraph.AnimatePie(ResourceArrays.GetInt(33), null);
-                Form.ShowMessage("");
-                Form.ShowError(StringResolver.Lookup(9230));
+                Form.ShowStatus("");
+                Form.ShowMessage(StringResolver.Lookup(9230));
             }
 
             internal sealed class PieAnimator
             {
                 public SizeTotalsUpdater Parent;
-                public double Ratio;
+                public double Saving;
                 public double Percent;
-                public string SavingsText;
+                public string UnitText;
 
-                public void AnimatePieStep()
+                public void ShowTotals()
                 {
                     // Totals past int's range are scaled down together, so the pie keeps their ratio.
                     long scale = Math.Max(Parent.OriginalTotal, Parent.CompressedTotal) / int.MaxValue + 1;
@@ -230,23 +229,23 @@ namespace JPEGmicro
 
                 public void ShowSummary()
                 {
-                    Parent.Form.ShowMessage(Parent.Form.savedSizeText + StringResolver.Lookup(9247) + Ratio.ToString(StringResolver.Lookup(9233)) + StringResolver.Lookup(9247) + SavingsText);
-                    Parent.Form.ShowError(Parent.Form.savedPercentText + StringResolver.Lookup(9247) + Percent.ToString(StringResolver.Lookup(9250)) + StringResolver.Lookup(15275));
+                    Parent.Form.ShowStatus(Parent.Form.savedSizeText + StringResolver.Lookup(9247) + Saving.ToString(StringResolver.Lookup(9233)) + StringResolver.Lookup(9247) + UnitText);
+                    Parent.Form.ShowMessage(Parent.Form.savedPercentText + StringResolver.Lookup(9247) + Percent.ToString(StringResolver.Lookup(9250)) + StringResolver.Lookup(15275));
                 }
             }
         }
 
-        private sealed class RowCompletionHandler
+        private sealed class RowStartHandler
         {
             public int ScrollRowIndex;
             public JpegMForm Form;
             public VXNParallelProcessor<FileItem>.ProcessEventArg Args;
 
-            public void SetRowPending()
+            public void SetConvertingStatus()
             {
                 // The row's status switches to converting as its item starts.
-                Form.fileGrid[Form.statusColumnIndex, Args.item.Size].Value = Properties.Message.StatusConverting();
-                Form.fileGrid[Form.statusColumnIndex, Args.item.Size].Style = Form.convertingCellStyle;
+                Form.fileGrid[Form.statusColumnIndex, Args.item.RowIndex].Value = Properties.Message.StatusConverting();
+                Form.fileGrid[Form.statusColumnIndex, Args.item.RowIndex].Style = Form.convertingCellStyle;
 
                 // Index 0 leaves the current scroll position alone. Only a positive index moves
                 // the view.
@@ -309,29 +308,28 @@ namespace JPEGmicro
         private sealed class ConversionState
         {
             public ProcessCallbacks Parent;
-            public long StartSize;
-            public long TotalSize;
+            public long AfterSize;
+            public long OriginalSize;
 
             public void SetPercentText()
             {
-                // The division is float, so a zero TotalSize gives a non-finite value instead of
+                // The division is float, so a zero OriginalSize gives a non-finite value instead of
                 // throwing.
-                Parent.Form.fileGrid[Parent.Form.statusColumnIndex, Parent.RowIndex].Value = ((ResourceArrays.GetFloat(0) - (float)StartSize / (float)TotalSize) * ResourceArrays.GetFloat(1)).ToString(StringResolver.Lookup(9275)) + StringResolver.Lookup(9266);
+                Parent.Form.fileGrid[Parent.Form.statusColumnIndex, Parent.RowIndex].Value = ((ResourceArrays.GetFloat(0) - (float)AfterSize / (float)OriginalSize) * ResourceArrays.GetFloat(1)).ToString(StringResolver.Lookup(9275)) + StringResolver.Lookup(9266);
                 Parent.Form.fileGrid[Parent.Form.statusColumnIndex, Parent.RowIndex].Style = Parent.Form.savedCellStyle;
             }
 
             public void SetSizeCells()
             {
-                // UpdateTotals reads the size column as the original size and the date column as
-                // the compressed size. So TotalSize must be the original and StartSize the result.
+                // UpdateTotals reads these two cells back as the original and the compressed size.
                 // The third cell holds the saving, for example 1000 - 750 = 250.
-                Parent.Form.fileGrid[Parent.Form.sizeColumnIndex, Parent.RowIndex].Value = TotalSize;
-                Parent.Form.fileGrid[Parent.Form.compressedSizeColumnIndex, Parent.RowIndex].Value = StartSize;
-                Parent.Form.fileGrid[Parent.Form.savingColumnIndex, Parent.RowIndex].Value = TotalSize - StartSize;
+                Parent.Form.fileGrid[Parent.Form.sizeColumnIndex, Parent.RowIndex].Value = OriginalSize;
+                Parent.Form.fileGrid[Parent.Form.compressedSizeColumnIndex, Parent.RowIndex].Value = AfterSize;
+                Parent.Form.fileGrid[Parent.Form.savingColumnIndex, Parent.RowIndex].Value = OriginalSize - AfterSize;
             }
         }
 
-        private sealed class MessageContext
+        private sealed class StatusContext
         {
             public JpegMForm Form;
             public string Text;
@@ -342,12 +340,12 @@ namespace JPEGmicro
             }
         }
 
-        private sealed class ErrorContext
+        private sealed class MessageContext
         {
             public JpegMForm Form;
             public string Text;
 
-            public void ApplyTitle()
+            public void ApplyText()
             {
                 Form.messageLabel.Text = Text;
             }
@@ -381,7 +379,7 @@ namespace JPEGmicro
 
             private void StartLoadingView()
             {
-                Form.ShowError(Form.processingText);
+                Form.ShowMessage(Form.processingText);
                 Form.pieGraph.PieForeColor = Form.accentColor;
                 Form.pieGraph.AlertColor = Form.accentColor;
                 Form.pieGraph.LoadingAnimationStart();

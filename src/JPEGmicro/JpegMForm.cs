@@ -253,7 +253,7 @@ namespace JPEGmicro
         /// LoadConfig has to run first, because RestoreWindowBounds, the opacity choice and the
         /// thumbnail column below all read Config.Instance.
         /// </summary>
-        private void ApplyLayout(object sender, System.EventArgs e)
+        private void JpegMForm_Load(object sender, System.EventArgs e)
         {
             this.toggleButton.EnabledButton = (ResourceArrays.GetInt(2) != 0);
             this.clearButton.EnabledButton = (ResourceArrays.GetInt(2) != 0);
@@ -297,7 +297,7 @@ namespace JPEGmicro
 
         /// <summary>
         /// If the first load throws any exception, the overload with an explicit path is tried. An
-        /// exception from that second call is not caught here and leaves ApplyLayout.
+        /// exception from that second call is not caught here and leaves JpegMForm_Load.
         /// </summary>
         private void LoadConfig()
         {
@@ -417,8 +417,8 @@ namespace JPEGmicro
             this.clearButton.EnabledButton = (ResourceArrays.GetInt(2) != 0);
             ((System.Windows.Forms.Control)this.emptyPanel).Visible = ResourceArrays.GetInt(1) != 0;
             this.pieGraph.Reset();
-            ShowError(clearedText);
-            ShowMessage(JPEGmicro.Properties.Message.ew());
+            ShowMessage(clearedText);
+            ShowStatus(JPEGmicro.Properties.Message.ew());
         }
 
 
@@ -461,7 +461,7 @@ namespace JPEGmicro
 
         private void JpegMForm_Resize(object sender, System.EventArgs e)
         {
-            // An open preview keeps covering the list, as ApplyLayout sized it.
+            // An open preview keeps covering the list, as SlidePreview sized it.
             if (previewPanel.Visible)
             {
                 previewPanel.Size = mainPanel.Size;
@@ -486,19 +486,19 @@ namespace JPEGmicro
                 return;
             }
             PreviewFile(e.RowIndex);
-            ApplyLayout(1, null);
+            SlidePreview(1, null);
         }
 
         private void closePreviewButton_Click(object sender, System.EventArgs e)
         {
             // Closes the preview.
-            ApplyLayout(0, null);
+            SlidePreview(0, null);
         }
 
         private void previewMenuButton_Click(object sender, System.EventArgs e)
         {
             // It bears the menu button's art: the preview closes and the settings menu opens.
-            ApplyLayout(0, () => VXNFramework.Async.VXNAsync.Invoker(this, () => menuButton_Click(sender, e)));
+            SlidePreview(0, () => VXNFramework.Async.VXNAsync.Invoker(this, () => menuButton_Click(sender, e)));
         }
 
         private void previewBar_Click(object sender, System.EventArgs e)
