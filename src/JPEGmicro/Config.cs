@@ -166,14 +166,11 @@ namespace JPEGmicro
         {
             Backup = false;
 
-            System.Diagnostics.Stopwatch coreTest = new System.Diagnostics.Stopwatch();
-            coreTest.Start();
             VXNOSUtil.SYSTEM_INFO coreInfo = new VXNOSUtil.SYSTEM_INFO();
             // GetSystemInfo fills the structure through ref; only its processor count is used
             // here.
             VXNOSUtil.GetSystemInfo(ref coreInfo);
             int numOfCores = (int)coreInfo.dwNumberOfProcessors;
-            coreTest.Stop();
 
             // Thumbnail previews default on only with six or more processors: five gives false,
             // six gives true.

@@ -294,18 +294,16 @@ public partial class JpegMForm : KryptonForm
 
             for (int i = 0; i < dirs.Length; i++)
             {
-                string dir = dirs[i];
                 //エクスプローラーの順番で追加する
-                CollectImageFiles(dir, ref fileList);
+                CollectImageFiles(dirs[i], ref fileList);
             }
 
             string[] files = Directory.GetFiles(path);
 
             for (int i = 0; i < files.Length; i++)
             {
-                string file = files[i];
                 //エクスプローラーの順番で追加する
-                CollectImageFiles(file, ref fileList);
+                CollectImageFiles(files[i], ref fileList);
             }
 
             return;

@@ -315,7 +315,7 @@ namespace JPEGmicro
             {
                 // The division is float, so a zero OriginalSize gives a non-finite value instead of
                 // throwing.
-                Parent.Form.fileGrid[Parent.Form.statusColumnIndex, Parent.RowIndex].Value = ((ResourceArrays.GetFloat(0) - (float)AfterSize / (float)OriginalSize) * ResourceArrays.GetFloat(1)).ToString(StringResolver.Lookup(9275)) + StringResolver.Lookup(9266);
+                Parent.Form.fileGrid[Parent.Form.statusColumnIndex, Parent.RowIndex].Value = ((ResourceArrays.GetFloat(0) - (float)AfterSize / OriginalSize) * ResourceArrays.GetFloat(1)).ToString(StringResolver.Lookup(9275)) + StringResolver.Lookup(9266);
                 Parent.Form.fileGrid[Parent.Form.statusColumnIndex, Parent.RowIndex].Style = Parent.Form.savedCellStyle;
             }
 

@@ -140,12 +140,12 @@ namespace JPEGmicro
                 // a smaller point size. This runs in the opposite direction to the item height.
                 Font newFont = new System.Drawing.Font(prevFont.Name, (float)(prevFont.Size * (ResourceArrays.GetDouble(1) / (((((int)graphics.DpiX) + ResourceArrays.GetInt(7)) / ResourceArrays.GetDouble(0))))));
                 this.statusLabelFile.Font = newFont;
-                Font font3 = this.messageLabel.StateCommon.ShortText.Font;
+                Font labelFont = this.messageLabel.StateCommon.ShortText.Font;
                 // A single Font instance is created here and given to both messageLabel and
                 // infoLabel.
-                Font font4 = new Font(font3.Name, (float)(font3.Size * (ResourceArrays.GetDouble(1) / (((((int)graphics.DpiX) + ResourceArrays.GetInt(7)) / ResourceArrays.GetDouble(0))))));
-                this.messageLabel.StateCommon.ShortText.Font = font4;
-                this.infoLabel.StateCommon.ShortText.Font = font4;
+                Font scaledLabelFont = new Font(labelFont.Name, (float)(labelFont.Size * (ResourceArrays.GetDouble(1) / (((((int)graphics.DpiX) + ResourceArrays.GetInt(7)) / ResourceArrays.GetDouble(0))))));
+                this.messageLabel.StateCommon.ShortText.Font = scaledLabelFont;
+                this.infoLabel.StateCommon.ShortText.Font = scaledLabelFont;
             }
             this.ResumeLayout();
 
@@ -214,28 +214,27 @@ namespace JPEGmicro
 
             // Pressed buttons use a darker shade of the given colour. Inactive borders and the
             // grip use a lightened one.
-            Color darkbordercolor = ControlPaint.Dark(color);
-            Color darkbackcolor = VXNFramework.Graphic.VXNColorUtil.Lighten(color, ResourceArrays.GetDouble(5));
-            Color pc = System.Drawing.Color.White;
+            Color darkColor = ControlPaint.Dark(color);
+            Color lightColor = VXNFramework.Graphic.VXNColorUtil.Lighten(color, ResourceArrays.GetDouble(5));
             // This is built from the same resource entries as accentColor, so the active border
             // ignores the colour passed in.
             Color lightfocuscolor = System.Drawing.Color.FromArgb(ResourceArrays.GetInt(0), ResourceArrays.GetInt(14), ResourceArrays.GetInt(15));
 
             palette.FormStyles.FormCommon.StateActive.Border.Color1 = lightfocuscolor;
             palette.FormStyles.FormCommon.StateActive.Border.Color2 = lightfocuscolor;
-            palette.FormStyles.FormCommon.StateInactive.Border.Color1 = darkbackcolor;
-            palette.FormStyles.FormCommon.StateInactive.Border.Color2 = darkbackcolor;
+            palette.FormStyles.FormCommon.StateInactive.Border.Color1 = lightColor;
+            palette.FormStyles.FormCommon.StateInactive.Border.Color2 = lightColor;
             palette.ButtonStyles.ButtonFormClose.StatePressed.Back.Color1 = System.Drawing.Color.LightGray;
             palette.ButtonStyles.ButtonFormClose.StatePressed.Border.Color1 = System.Drawing.Color.LightGray;
             palette.ButtonStyles.ButtonForm.StatePressed.Back.Color1 = System.Drawing.Color.LightGray;
             palette.ButtonStyles.ButtonForm.StatePressed.Border.Color1 = System.Drawing.Color.LightGray;
-            palette.ToolMenuStatus.Grip.GripLight = darkbackcolor;
-            palette.ButtonStyles.ButtonCommon.StateTracking.Border.Color1 = darkbackcolor;
-            palette.ButtonStyles.ButtonCommon.StateTracking.Border.Color2 = darkbackcolor;
-            palette.ButtonStyles.ButtonCommon.StatePressed.Back.Color1 = darkbordercolor;
-            palette.ButtonStyles.ButtonCommon.StatePressed.Back.Color2 = darkbordercolor;
+            palette.ToolMenuStatus.Grip.GripLight = lightColor;
+            palette.ButtonStyles.ButtonCommon.StateTracking.Border.Color1 = lightColor;
+            palette.ButtonStyles.ButtonCommon.StateTracking.Border.Color2 = lightColor;
+            palette.ButtonStyles.ButtonCommon.StatePressed.Back.Color1 = darkColor;
+            palette.ButtonStyles.ButtonCommon.StatePressed.Back.Color2 = darkColor;
             this.fileGrid.RowsDefaultCellStyle.SelectionBackColor = lightfocuscolor;
-            this.fileGrid.RowsDefaultCellStyle.SelectionForeColor = pc;
+            this.fileGrid.RowsDefaultCellStyle.SelectionForeColor = System.Drawing.Color.White;
             palette.ContextMenu.StateHighlight.ItemHighlight.Back.Color1 = color;
             palette.ContextMenu.StateHighlight.ItemHighlight.Back.Color2 = color;
             palette.ButtonStyles.ButtonButtonSpec.StatePressed.Back.Color1 = color;
@@ -268,7 +267,7 @@ namespace JPEGmicro
             {
                 Opacity = ResourceArrays.GetDouble(1);
             }
-            ((System.Windows.Forms.DataGridView)this.fileGrid).Columns[thumbnailColumnIndex].Visible = Config.Instance.ShowThumbNail;
+            this.fileGrid.Columns[thumbnailColumnIndex].Visible = Config.Instance.ShowThumbNail;
             this.openFileDialog.Filter = StringResolver.Lookup(15168);
             this.openFileDialog.FilterIndex = ResourceArrays.GetInt(1);
         }
@@ -317,7 +316,7 @@ namespace JPEGmicro
         /// </summary>
         private void toggleButton_Click(object sender, System.EventArgs e)
         {
-            if (((System.Windows.Forms.DataGridView)this.fileGrid).Rows.Count == 0)
+            if (this.fileGrid.Rows.Count == 0)
             {
                 return;
             }
@@ -332,7 +331,7 @@ namespace JPEGmicro
                 }
                 return;
             }
-            ((System.Windows.Forms.DataGridView)this.fileGrid).EndEdit();
+            this.fileGrid.EndEdit();
             if (this.slideMenu.IsMenuShown)
             {
                 // When the slide menu is open, it is hidden with OnMenuHidden as the callback.
@@ -386,7 +385,7 @@ namespace JPEGmicro
                     using (ConformRoundRectangle conformRoundRectangle = new ConformRoundRectangle())
                     using (Image resized = image)
                     {
-                        image = conformRoundRectangle.GetRoundedImageBorder(resized, Color.LightGray, ResourceArrays.GetInt(3), (float)ResourceArrays.GetInt(3));
+                        image = conformRoundRectangle.GetRoundedImageBorder(resized, Color.LightGray, ResourceArrays.GetInt(3), ResourceArrays.GetInt(3));
                     }
                     // The bound row is written on the form's thread, and only while it is still in
                     // the table: a reset list has detached it.
@@ -415,7 +414,7 @@ namespace JPEGmicro
             stopRequested = ResourceArrays.GetInt(1) != 0;
             this.toggleButton.EnabledButton = (ResourceArrays.GetInt(2) != 0);
             this.clearButton.EnabledButton = (ResourceArrays.GetInt(2) != 0);
-            ((System.Windows.Forms.Control)this.emptyPanel).Visible = ResourceArrays.GetInt(1) != 0;
+            this.emptyPanel.Visible = ResourceArrays.GetInt(1) != 0;
             this.pieGraph.Reset();
             ShowMessage(clearedText);
             ShowStatus(JPEGmicro.Properties.Message.ew());
