@@ -220,7 +220,7 @@ public partial class JpegMForm : KryptonForm
         this.Invoker(handler.SetConvertingStatus);
     }
 
-    private void DrawProcessBar(object sender, VXNParallelProcessor<FileItem>.ProcessEventArg e)
+    private void ShowProgress(object sender, VXNParallelProcessor<FileItem>.ProcessEventArg e)
     {
         int done;
         lock (syncRoot)

@@ -96,7 +96,7 @@ namespace JPEGmicro
                     Form.fileProcessor = new VXNParallelProcessor<FileItem>(new Action<FileItem>(Form.ProcessFile));
                     Form.fileProcessor.SetProcess(PendingItems);
                     Form.fileProcessor.ThreadNumber = VXNCPUUtil.GetParallelThreads(Form.threadCount);
-                    Form.fileProcessor.AfterProcess += new EventHandler<VXNParallelProcessor<FileItem>.ProcessEventArg>(Form.DrawProcessBar);
+                    Form.fileProcessor.AfterProcess += new EventHandler<VXNParallelProcessor<FileItem>.ProcessEventArg>(Form.ShowProgress);
                     Form.fileProcessor.BeforeProcess += new EventHandler<VXNParallelProcessor<FileItem>.ProcessEventArg>(Form.ShowConverting);
                     Form.fileProcessor.ThreadCompleted += new EventHandler(Form.ProcessCompleted);
                     Form.fileProcessor.CallDuration = ResourceArrays.GetInt(5);
@@ -379,7 +379,7 @@ namespace JPEGmicro
 
             private void StartLoadingView()
             {
-                Form.ShowMessage(Form.processingText);
+                Form.ShowMessage(Form.loadingText);
                 Form.pieGraph.PieForeColor = Form.accentColor;
                 Form.pieGraph.AlertColor = Form.accentColor;
                 Form.pieGraph.LoadingAnimationStart();

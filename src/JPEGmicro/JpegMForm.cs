@@ -49,7 +49,7 @@ namespace JPEGmicro
 
         String okCaption = JPEGmicro.Properties.Message.ep(),
                savedPercentText = JPEGmicro.Properties.Message.eo(),
-               processingText = JPEGmicro.Properties.Message.tw(),
+               loadingText = JPEGmicro.Properties.Message.tw(),
                emptyText = JPEGmicro.Properties.Message.en(),
                closeCaption = JPEGmicro.Properties.Message.em(),
                clearedText = JPEGmicro.Properties.Message.eq(),
