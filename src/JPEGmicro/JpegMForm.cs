@@ -320,7 +320,7 @@ namespace JPEGmicro
             {
                 return;
             }
-            // In this branch the flag is reset and any running thumbnail processor is aborted, and
+            // In this branch the stop flag is set and any running file processor is aborted, and
             // nothing new is started.
             if (this.toggleButton.ToggleSecondaryImage)
             {
